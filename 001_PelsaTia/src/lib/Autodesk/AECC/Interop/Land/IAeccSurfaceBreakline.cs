@@ -1,0 +1,21 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Autodesk.AECC.Interop.Land
+{
+	[TypeIdentifier("440a2a48-6b62-483c-8c3e-c97106bcc61f", "Autodesk.AECC.Interop.Land.IAeccSurfaceBreakline")]
+	[Guid("E9320387-0082-4186-8DF9-3D5372B7DC57")]
+	[ComImport]
+	public interface IAeccSurfaceBreakline
+	{
+		[DispId(10047004)]
+		object BreaklineEntities
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			[DispId(10047004)]
+			[return: MarshalAs(UnmanagedType.Struct)]
+			get;
+		}
+	}
+}

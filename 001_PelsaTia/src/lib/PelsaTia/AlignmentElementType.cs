@@ -1,0 +1,10 @@
+namespace PelsaTia
+{
+	public enum AlignmentElementType
+	{
+		Line,
+		Curve,
+		SpiralClothoid,
+		Spiral
+	}
+}

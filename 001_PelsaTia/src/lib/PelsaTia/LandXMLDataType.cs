@@ -1,0 +1,10 @@
+namespace PelsaTia
+{
+	public enum LandXMLDataType
+	{
+		Point,
+		Surface,
+		Alignment,
+		Parcel
+	}
+}
