@@ -8,7 +8,6 @@ using Autodesk.AutoCAD.Interop;
 using Autodesk.AutoCAD.Interop.Common;
 using Autodesk.AECC.Interop.UiLand;
 using Autodesk.AECC.Interop.Land;
-using Autodesk.AECC.Interop.Base;
 using Autodesk.Civil;
 using Autodesk.Civil.DatabaseServices;
 using Autodesk.Civil.ApplicationServices;
@@ -208,7 +207,7 @@ namespace PelsaTia
                                                         catch (Exception) { poly = null; break; }
                                                         if (poly != null)
                                                         {
-                                                            double[] polyCoords = poly.Coordinates;
+                                                            double[] polyCoords = (double[])poly.Coordinates;
                                                             while (linkInd < polyCoords.Length)
                                                             {
                                                                 Application.DoEvents(); System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
@@ -405,7 +404,7 @@ namespace PelsaTia
                                                         catch (Exception) { poly = null; break; }
                                                         if (poly != null)
                                                         {
-                                                            double[] polyCoords = poly.Coordinates;
+                                                            double[] polyCoords = (double[])poly.Coordinates;
 
                                                             while (linkInd < polyCoords.Length)
                                                             {

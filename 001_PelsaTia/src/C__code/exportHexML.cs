@@ -264,7 +264,7 @@ namespace PelsaTia
             #region create COM object
             try
             {
-                m_oAcadApp = (IAcadApplication)System.Runtime.InteropServices.Marshal.GetActiveObject(m_sAcadProdID);
+                m_oAcadApp = (IAcadApplication)Autodesk.AutoCAD.ApplicationServices.Application.AcadApplication;
             }
             catch (Exception ex)
             {

@@ -8,18 +8,14 @@ using System.Runtime.InteropServices;
 
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AECC.Interop.Land;
 using Autodesk.AECC.Interop.UiLand;
 using Autodesk.Civil.DatabaseServices;
-using Autodesk.Civil.Runtime;
 using Autodesk.Civil.ApplicationServices;
 using Autodesk.Civil.DatabaseServices.Styles;
 using Autodesk.Civil.Settings;
 
-using Autodesk.Aec.DatabaseServices;
-using Autodesk.Aec.PropertyData.DatabaseServices;
 
 namespace PelsaTia
 {

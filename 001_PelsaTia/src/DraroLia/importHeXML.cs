@@ -884,7 +884,7 @@ namespace PelsaTia
                                 return;
 							if (surfaceStyleName.Length > 0)
 							{
-								tinSurface.set_Style(m_oAeccDoc.SurfaceStyles[surfaceStyleName]);
+								tinSurface.Style = m_oAeccDoc.SurfaceStyles[surfaceStyleName];
 							}
 
 							#region :Breakpoints

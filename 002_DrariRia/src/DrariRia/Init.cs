@@ -1,11 +1,9 @@
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.EditorInput;
 using PelsaTia;
 using System.Windows;
 using Autodesk.Windows;
-using Autodesk.Windows.Data;
 using Autodesk.AutoCAD.Windows;
 
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Autodesk.AutoCAD.Interop;
 
 using Autodesk.AutoCAD.DatabaseServices; //autocad
-using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.Civil.ApplicationServices; //Civil3D !!

@@ -1,0 +1,26 @@
+using System;
+using System.Collections;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Autodesk.AECC.Interop.Land
+{
+	[TypeIdentifier("440a2a48-6b62-483c-8c3e-c97106bcc61f", "Autodesk.AECC.Interop.Land.IAeccParcelLoop")]
+	[Guid("E9320F2D-0082-4186-8DF9-3D5372B7DC57")]
+	[ComImport]
+	public interface IAeccParcelLoop : IEnumerable
+	{
+		[DispId(10050701)]
+		int Count
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			[DispId(10050701)]
+			get;
+		}
+
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[DispId(0)]
+		[return: MarshalAs(UnmanagedType.Interface)]
+		AeccParcelSegmentElement Item([In] int Index);
+	}
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Autodesk.AECC.Interop.Land
+{
+	[TypeIdentifier("440a2a48-6b62-483c-8c3e-c97106bcc61f", "Autodesk.AECC.Interop.Land.IAeccParcels")]
+	[Guid("E9320F23-0082-4186-8DF9-3D5372B7DC57")]
+	[ComImport]
+	public interface IAeccParcels : IEnumerable
+	{
+		[DispId(10050301)]
+		int Count
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			[DispId(10050301)]
+			get;
+		}
+
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[DispId(0)]
+		[return: MarshalAs(UnmanagedType.Interface)]
+		AeccParcel Item([In] int Index);
+	}
+}

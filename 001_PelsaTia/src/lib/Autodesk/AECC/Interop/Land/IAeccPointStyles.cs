@@ -1,0 +1,22 @@
+using System;
+using System.Collections;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Autodesk.AECC.Interop.Land
+{
+	[TypeIdentifier("440a2a48-6b62-483c-8c3e-c97106bcc61f", "Autodesk.AECC.Interop.Land.IAeccPointStyles")]
+	[Guid("E9320F07-0082-4186-8DF9-3D5372B7DC57")]
+	[ComImport]
+	public interface IAeccPointStyles : IEnumerable
+	{
+		[DispId(0)]
+		AeccPointStyle this[[In] [MarshalAs(UnmanagedType.Struct)] object Index]
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			[DispId(0)]
+			[return: MarshalAs(UnmanagedType.Interface)]
+			get;
+		}
+	}
+}

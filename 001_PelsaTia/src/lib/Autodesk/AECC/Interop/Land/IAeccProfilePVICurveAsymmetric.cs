@@ -1,0 +1,20 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Autodesk.AECC.Interop.Land
+{
+	[TypeIdentifier("440a2a48-6b62-483c-8c3e-c97106bcc61f", "Autodesk.AECC.Interop.Land.IAeccProfilePVICurveAsymmetric")]
+	[Guid("E9320F21-0082-4186-8DF9-3D5372B7DC57")]
+	[ComImport]
+	public interface IAeccProfilePVICurveAsymmetric : IAeccProfilePVICurve
+	{
+		[DispId(10049103)]
+		double CurveLength
+		{
+			[MethodImpl(MethodImplOptions.InternalCall)]
+			[DispId(10049103)]
+			get;
+		}
+	}
+}
