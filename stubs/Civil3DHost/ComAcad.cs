@@ -26,16 +26,13 @@ namespace Civil3DHost
         public static AcadDoc Of(Document doc) => doc == null ? null : Of(doc, () => new AcadDoc { Doc = doc });
         public Document Doc { get; private set; }
         public override string Kinds => "AcadDocument IAcadDocument AcadDatabase IAcadDatabase";
-        public string Name => Doc.Name;
         public AcadModelSpace ModelSpace => Of(Doc.Database.ModelSpace, () => new AcadModelSpace { Db = Doc.Database });
-        public AcadDoc Database => this;
     }
 
-    public class AcadModelSpace : ComList
+    public class AcadModelSpace : ComObject
     {
         public Database Db;
-        public AcadModelSpace() : base("AcadModelSpace IAcadModelSpace") { }
-        protected override IEnumerable<ComObject> Items => Db.ModelSpace.Where(i => i.IsValid).Select(i => (ComObject)AcadEntity.Of((Entity)i.GetObject(OpenMode.ForRead)));
+        public override string Kinds => "AcadModelSpace IAcadModelSpace";
         public static List<Point3d> Triples(object points)
         {
             double[] v = (double[])points;
@@ -60,26 +57,15 @@ namespace Civil3DHost
         }
     }
 
-    /// <summary>A drawn entity: a 2D or 3D polyline, or another entity (then only its hyperlinks).</summary>
+    /// <summary>A drawn 2D or 3D polyline.</summary>
     public class AcadEntity : ComObject
     {
         public static AcadEntity Of(Entity e) => e == null ? null : Of(e, () => new AcadEntity { Model = e });
         public Entity Model { get; private set; }
-        public override string Kinds => (Model is Polyline3d ? "Acad3DPolyline IAcad3DPolyline " : Model is Polyline ? "AcadPolyline IAcadPolyline " : "")
-            + "AcadEntity IAcadEntity IAcadObject";
+        public override string Kinds => (Model is Polyline3d ? "Acad3DPolyline IAcad3DPolyline" : "AcadPolyline IAcadPolyline") + " AcadEntity";
         private List<Point3d> Vertices => Model is Polyline p ? p.Vertices : ((Polyline3d)Model).Vertices;
-        public object Coordinates
-        {
-            get => Vertices.SelectMany(v => new[] { v.X, v.Y, v.Z }).ToArray();
-            set { List<Point3d> v = AcadModelSpace.Triples(value); Vertices.Clear(); Vertices.AddRange(v); }
-        }
-        public bool Closed
-        {
-            get => Model is Polyline p ? p.Closed : ((Polyline3d)Model).Closed;
-            set { if (Model is Polyline p) p.Closed = value; else ((Polyline3d)Model).Closed = value; }
-        }
-        public AcadHyperlinks Hyperlinks => Of(Model.Hyperlinks, () => new AcadHyperlinks(Model.Hyperlinks));
-        public void Delete() => Model.Erase();
+        public object Coordinates => Vertices.SelectMany(v => new[] { v.X, v.Y, v.Z }).ToArray();
+        public bool Closed { set { if (Model is Polyline p) p.Closed = value; else ((Polyline3d)Model).Closed = value; } }
     }
 
     public class AcadHyperlinks : ComList
@@ -100,7 +86,5 @@ namespace Civil3DHost
         public HyperLink Link;
         public override string Kinds => "AcadHyperlink IAcadHyperlink";
         public string URL { get => Link.Name; set => Link.Name = value; }
-        public string URLDescription { get => Link.Description; set => Link.Description = value; }
-        public string URLNamedLocation { get => Link.SubLocation; set => Link.SubLocation = value; }
     }
 }

@@ -48,7 +48,7 @@ namespace Civil3DHost
         public static AeccStyle Of(StyleBase s) => Of(s, () => new AeccStyle { Model = s });
         public StyleBase Model { get; private set; }
         public override string Kinds => (Model is PointStyle ? "AeccPointStyle IAeccPointStyle " : "AeccSurfaceStyle ") + "IAeccStyle";
-        public string Name { get => Model.Name; set => Model.Name = value; }
+        public string Name => Model.Name;
     }
 
     #region points and groups
@@ -62,7 +62,6 @@ namespace Civil3DHost
             double[] v = (double[])location;
             return AeccPoint.Of((CogoPoint)civ.CogoPoints.Add(new Point3d(v[0], v[1], v[2]), true).GetObject(OpenMode.ForRead));
         }
-        public AeccPoint Find(int pointNumber) => Items.Cast<AeccPoint>().FirstOrDefault(p => p.Number == pointNumber) ?? throw new ArgumentException("No point " + pointNumber);
     }
 
     public class AeccPoint : ComObject
@@ -71,10 +70,10 @@ namespace Civil3DHost
         public CogoPoint Model { get; private set; }
         public override string Kinds => "AeccPoint IAeccPoint";
         public string Name { get => Model.PointName; set => Model.PointName = value; }
-        public int Number { get => (int)Model.PointNumber; set => Model.PointNumber = (uint)value; }
-        public double Easting { get => Model.Easting; set => Model.Easting = value; }
-        public double Northing { get => Model.Northing; set => Model.Northing = value; }
-        public double Elevation { get => Model.Elevation; set => Model.Elevation = value; }
+        public int Number => (int)Model.PointNumber;
+        public double Easting => Model.Easting;
+        public double Northing => Model.Northing;
+        public double Elevation => Model.Elevation;
         public string RawDescription { get => Model.RawDescription; set => Model.RawDescription = value; }
         public string Description { get => Model.RawDescription; set => Model.RawDescription = value; }
         public string FullDescription => Model.FullDescription;
@@ -100,7 +99,7 @@ namespace Civil3DHost
         public static AeccPointGroup Of(PointGroup g) => Of(g, () => new AeccPointGroup { Model = g });
         public PointGroup Model { get; private set; }
         public override string Kinds => "AeccPointGroup IAeccPointGroup";
-        public string Name { get => Model.Name; set => Model.Name = value; }
+        public string Name => Model.Name;
         private QueryBuilder qb;
         public QueryBuilder QueryBuilder => qb ?? (qb = new QueryBuilder { Group = Model });
         public bool ContainsPoint(int pointNumber) => Model.ContainsPoint((uint)pointNumber);
@@ -154,7 +153,7 @@ namespace Civil3DHost
         public static AeccSurface Of(Surface s) => Of(s, () => new AeccSurface { Model = s });
         public Surface Model { get; private set; }
         public override string Kinds => (Model is TinVolumeSurface ? "AeccTinVolumeSurface IAeccTinVolumeSurface" : "AeccTinSurface IAeccTinSurface") + " AeccSurface IAeccSurface";
-        public string Name { get => Model.Name; set => Model.Name = value; }
+        public string Name => Model.Name;
         public string Type => Model is TinVolumeSurface ? "aecckTinVolumeSurface" : "aecckTinSurface";
         public object Style { set => Model.StyleId = ((AeccStyle)value).Model.ObjectId; }
         public object Points => Model.GetPoints().SelectMany(p => new[] { p.X, p.Y, p.Z }).ToArray();
@@ -204,7 +203,6 @@ namespace Civil3DHost
         public static AeccBoundary Of(SurfaceBoundary b) => Of(b, () => new AeccBoundary { Model = b });
         public SurfaceBoundary Model { get; private set; }
         public override string Kinds => "AeccSurfaceBoundary IAeccSurfaceBoundary";
-        public string Name => Model.Name;
         public string Type => "aeccBoundary" + Model.BoundaryType;
         public AcadEntity BoundaryEntity => AcadEntity.Of(Model.Entity);
     }
@@ -224,7 +222,7 @@ namespace Civil3DHost
         public static AeccSite Of(Site s) => Of(s, () => new AeccSite { Model = s });
         public Site Model { get; private set; }
         public override string Kinds => "AeccSite IAeccSite";
-        public string Name { get => Model.Name; set => Model.Name = value; }
+        public string Name => Model.Name;
         public ComList Alignments => Of(Model.Alignments, () => new ComList("AeccAlignments IAeccAlignments",
             () => Model.GetAlignmentIds().Select(i => AeccAlignment.Of((Alignment)i.GetObject(OpenMode.ForRead)))));
         public ComList Parcels => Of(Model.Parcels, () => new ComList("AeccParcels IAeccParcels",
@@ -263,8 +261,8 @@ namespace Civil3DHost
         public static AeccParcelSegment Of(ParcelSegment s) => Of(s, () => new AeccParcelSegment { Model = s });
         public ParcelSegment Model { get; private set; }
         public override string Kinds => "AeccParcelSegment IAeccParcelSegment";
-        public string Name { get => Model.Name; set => Model.Name = value; }
-        public string Description { get => Model.Description; set => Model.Description = value; }
+        public string Name { set => Model.Name = value; }
+        public string Description { set => Model.Description = value; }
     }
 
     public class AeccParcel : ComObject
@@ -308,7 +306,7 @@ namespace Civil3DHost
         public static AeccAlignment Of(Alignment a) => Of(a, () => new AeccAlignment { Model = a });
         public Alignment Model { get; private set; }
         public override string Kinds => "AeccAlignment IAeccAlignment";
-        public string Name { get => Model.Name; set => Model.Name = value; }
+        public string Name => Model.Name;
         public ComList Profiles => Of(Model.Profiles, () => new ComList("AeccProfiles IAeccProfiles",
             () => Model.GetProfileIds().Select(i => AeccProfile.Of((Profile)i.GetObject(OpenMode.ForRead)))));
     }
@@ -318,7 +316,7 @@ namespace Civil3DHost
         public static AeccProfile Of(Profile p) => Of(p, () => new AeccProfile { Model = p });
         public Profile Model { get; private set; }
         public override string Kinds => "AeccProfile IAeccProfile";
-        public string Name { get => Model.Name; set => Model.Name = value; }
+        public string Name => Model.Name;
         public string Type => Model.ProfileType == ProfileType.EG ? "aeccExistingGround" : Model.ProfileType == ProfileType.FG ? "aeccFinishedGround" : "aeccSuperimposed";
         public ComList PVIs => Of(Model.PVIs, () => new ComList("AeccProfilePVIs IAeccProfilePVIs", () => Model.PVIs.Select(AeccPVI.Of)));
     }
@@ -331,8 +329,8 @@ namespace Civil3DHost
         public override string Kinds => "AeccProfilePVI IAeccProfilePVI" + (Model.CurveType == VCT.Circular ? " AeccProfilePVICurveCircular"
             : Model.CurveType == VCT.Parabola ? " AeccProfilePVICurveParabolic"
             : Model.CurveType == VCT.AsymmetricParabola ? " AeccProfilePVICurveAsymmetric" : "");
-        public double Station { get => Model.Station; set => Model.Station = value; }
-        public double Elevation { get => Model.Elevation; set => Model.Elevation = value; }
+        public double Station => Model.Station;
+        public double Elevation => Model.Elevation;
         public string EntityType => Model.CurveType == VCT.Circular ? "aeccProfileArc" : Model.CurveType == VCT.Parabola ? "aeccParabola"
             : Model.CurveType == VCT.AsymmetricParabola ? "aeccAsymmetric" : "aeccProfileTangent";
         public string VerticalCurveType => Model.IsCrest ? "aeccCrest" : "aeccSag";

@@ -92,6 +92,7 @@ namespace Civil3DHost
         private static object Convert(object v, Type t)
         {
             if (t.IsByRef) t = t.GetElementType();
+            if (v is Missing) return null;
             if (v == null || t == typeof(void) || t.IsInstanceOfType(v)) return v;
             if (t.IsEnum) return v is string s ? Enum.Parse(t, s) : Enum.ToObject(t, System.Convert.ToInt32(v));
             return v is IConvertible && typeof(IConvertible).IsAssignableFrom(t) ? System.Convert.ChangeType(v, t, CultureInfo.InvariantCulture) : v;

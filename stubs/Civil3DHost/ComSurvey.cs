@@ -76,7 +76,7 @@ namespace Civil3DHost
         private readonly Database db;
         public SurveyFigureCom(SurveyFigure f, Database db) { Model = f; this.db = db; }
         public override string Kinds => "AeccSurveyFigure IAeccSurveyFigure";
-        public string Name { get => Model.Name; set => Model.Name = value; }
+        public string Name => Model.Name;
         public int PointCount => Model.Nodes.Count;
         public ComList FigureNodes => Of(Model.Nodes, () => new ComList("AeccSurveyFigureNodes IAeccSurveyFigureNodes",
             () => Model.Nodes.Select(n => Of(n, () => new SurveyFigureNodeCom { Model = n }))));
@@ -92,8 +92,8 @@ namespace Civil3DHost
     {
         public SurveyFigureNode Model;
         public override string Kinds => "AeccSurveyFigureNode IAeccSurveyFigureNode";
-        public double X { get => Model.X; set => Model.X = value; }
-        public double Y { get => Model.Y; set => Model.Y = value; }
+        public double X => Model.X;
+        public double Y => Model.Y;
         public double Z { get => Model.Z; set => Model.Z = value; }
         public double Radius => Model.Radius;
         public double CenterX => Model.CenterX;

@@ -44,13 +44,18 @@ namespace Civil3DHost
         {
             foreach (string name in new[] { "PelsaTia.dll", "DrariRia.dll" })
             {
-                Assembly asm = Assembly.LoadFrom(Path.Combine(folder, name));
+                Assembly asm = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(x => x.GetName().Name == Path.GetFileNameWithoutExtension(name))
+                    ?? Assembly.LoadFrom(Path.Combine(folder, name));
                 Type[] types;
                 try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
                 foreach (Type t in types.Where(t => typeof(IExtensionApplication).IsAssignableFrom(t) && !t.IsAbstract))
                 {
                     try { ((IExtensionApplication)Activator.CreateInstance(t)).Initialize(); }
-                    catch (System.Exception e) { Console.WriteLine(name + ": " + t.FullName + ".Initialize failed: " + Message(e)); }
+                    catch (System.Exception e)
+                    {
+                        string m = Message(e);
+                        Console.WriteLine(name + ": " + t.FullName + ".Initialize failed" + (m.Contains("PresentationCore") ? " (the ribbon needs WPF, which Mono lacks)" : "") + ": " + m);
+                    }
                 }
                 foreach (Type t in types)
                 {
@@ -58,8 +63,12 @@ namespace Civil3DHost
                     try { methods = t.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance | BindingFlags.DeclaredOnly); }
                     catch (System.Exception) { continue; }
                     foreach (MethodInfo m in methods)
-                        foreach (CommandMethodAttribute a in m.GetCustomAttributes(typeof(CommandMethodAttribute), false))
-                            Commands[a.GlobalName.ToUpperInvariant()] = m;
+                        try
+                        {
+                            foreach (CommandMethodAttribute a in m.GetCustomAttributes(typeof(CommandMethodAttribute), false))
+                                Commands[a.GlobalName.ToUpperInvariant()] = m;
+                        }
+                        catch (System.Exception) { } // a method whose signature needs what is missing here (WPF) is no command
                 }
                 Console.WriteLine("Loaded " + name);
             }

@@ -1735,7 +1735,7 @@ namespace PelsaTia
 
 			try
 			{
-				this.m_oAcadApp = (AutoCAD.Interop.IAcadApplication)Marshal.GetActiveObject(m_sAcadProdID);
+				this.m_oAcadApp = (AutoCAD.Interop.IAcadApplication)AutoCAD.ApplicationServices.Application.AcadApplication;
 			}
 			catch (Exception ex)
 			{
