@@ -142,7 +142,7 @@ namespace Civil3DHost
                 Polyline3d line = new Polyline3d { Closed = true };
                 line.Vertices.AddRange(Kids(b, "PntList3D").SelectMany(p => Pts(p.Value)));
                 tin.Boundaries.Add(new SurfaceBoundary { Name = (string)b.Attribute("name") ?? "", Entity = line,
-                    BoundaryType = type == "hide" ? SurfaceBoundaryType.Hide : type == "show" ? SurfaceBoundaryType.Show : type == "dataclip" ? SurfaceBoundaryType.DataClip : SurfaceBoundaryType.Outer });
+                    BoundaryType = type == "hide" || type == "void" ? SurfaceBoundaryType.Hide : type == "show" ? SurfaceBoundaryType.Show : type == "dataclip" ? SurfaceBoundaryType.DataClip : SurfaceBoundaryType.Outer });
             }
             return AeccSurface.Of(tin);
         }

@@ -37,6 +37,19 @@ namespace PelsaTia.Tests
             PointGroup trees = civil.PointGroups.Cast<ObjectId>().Select(id => (PointGroup)id.GetObject(OpenMode.ForRead)).Single(g => g.Name == "Trees");
             Assert.True(trees.ContainsPoint(p1.PointNumber));
             Assert.False(trees.ContainsPoint(points.Single(p => p.PointName == "P5").PointNumber));
+
+            Site site = ReaderTests.Objs<Site>(civil.GetSiteIds()).Single(s => s.Name == "Site 1");
+            Parcel lot = ReaderTests.Objs<Parcel>(site.GetParcelIds()).Single();
+            Assert.Equal("Lot 1", lot.Name);
+            Assert.Equal(200 + 25 * (System.Math.PI / 2 - 1), lot.Area, 6);
+            TinSurface ground = ReaderTests.Objs<TinSurface>(civil.GetSurfaceIds()).Single(s => s.Name == "Ground");
+            Assert.Equal(new[] { 5, 4 }, new[] { ground.GetPoints().Count, ground.GetTriangles().Count });
+            Assert.Equal(3, Assert.Single(ground.Breaklines).Entities.Cast<Polyline3d>().Single().Vertices.Count);
+            Assert.Equal(SurfaceBoundaryType.Outer, Assert.Single(ground.Boundaries).BoundaryType);
+            var fence = civil.SurveyProjects.Single(p => p.Name == "Alrinor Import").Figures.Single();
+            Assert.Equal("FENCE", fence.Name);
+            Assert.True(fence.IsInDrawing);
+            Assert.Equal(new[] { 1000.0, 2000, 100, 1030, 2010, 100.4 }, new[] { fence.Nodes[0], fence.Nodes.Last() }.SelectMany(n => new[] { n.X, n.Y, n.Z }));
         }
     }
 }

@@ -137,7 +137,7 @@ namespace PelsaTia
                     Application.DoEvents();
                     Cursor.Current = Cursors.WaitCursor;
                     IAeccParcel parcel = site.Parcels.Item(j);
-                    DataTable table = dataSet.Tables.Add(parcel.Name);
+                    DataTable table = dataSet.Tables.Add(parcel.Name, j.ToString()); // a namespace per parcel: parcels of a site may share a name
                     foreach (string col in new string[] { "area", "type", "sX", "sY", "sZ", "eX", "eY", "eZ", "cX", "cY", "rot", "length", "radius" })
                         table.Columns.Add(col, typeof(object));
                     for (int l = 0; l < parcel.ParcelLoops.Count; l++)
