@@ -183,8 +183,6 @@ namespace Autodesk.Civil.DatabaseServices
             return IncludeNames.Split(',').Select(n => n.Trim()).Where(n => n.Length > 0)
                 .Any(n => Regex.IsMatch(name, "^" + Regex.Escape(n).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase));
         }
-        public uint[] GetPointNumbers() => CivilDocument.GetCivilDocument(Database).CogoPoints
-            .Select(i => ((CogoPoint)i.GetObject(OpenMode.ForRead)).PointNumber).Where(ContainsPoint).ToArray();
         public void Update() { }
     }
 
@@ -251,7 +249,6 @@ namespace Autodesk.Civil.DatabaseServices
         }
 
         /// <summary>The elevation at (x, y) on the TIN, NaN outside it.</summary>
-        public double FindElevationAtXY(double x, double y) => Elevation(GetTriangles(), x, y);
         internal static double Elevation(List<Point3d[]> tris, double x, double y)
         {
             foreach (Point3d[] t in tris)
