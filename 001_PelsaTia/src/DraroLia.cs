@@ -1259,6 +1259,7 @@ namespace PelsaTia
                 enumerator.MoveNext();
                 DataTable table4 = (DataTable)enumerator.Current;
                 string str5 = "";
+                string str6 = "";
                 int num4 = 1;
                 bool flag4 = false;
                 GC.Collect();
@@ -1279,7 +1280,7 @@ namespace PelsaTia
                             node15.InnerText = str5;
                             XmlNode node16 = this.document.CreateNode(XmlNodeType.Element, "Boundary", "");
                             node = this.document.CreateAttribute("bndType");
-                            node.Value = row4["Typ"].ToString();
+                            node.Value = str6;
                             node16.Attributes.Append(node);
                             node = this.document.CreateAttribute("edgeTrim");
                             node.Value = "false";
@@ -1290,6 +1291,7 @@ namespace PelsaTia
                             str5 = str5 + row4["y"] + " " + row4["x"] + " " + row4["z"] + " ";
                             str5 = str5.Replace(",", ".");
                         }
+                        str6 = row4["Typ"].ToString();
                     }
                 }
                 catch (OutOfMemoryException)
@@ -1313,7 +1315,7 @@ namespace PelsaTia
                     node17.InnerText = str5;
                     XmlNode node18 = this.document.CreateNode(XmlNodeType.Element, "Boundary", "");
                     node = this.document.CreateAttribute("bndType");
-                    node.Value = "outer";
+                    node.Value = str6;
                     node18.Attributes.Append(node);
                     node = this.document.CreateAttribute("edgeTrim");
                     node.Value = "false";

@@ -77,6 +77,7 @@ namespace PelsaTia.Tests
             dialog.Close();
             Assert.Equal("USSurveyFoot", (string)All(xml, "Imperial").Single().Attribute("linearUnit"));
             Assert.Equal(new[] { "Lot", "Lot" }, Names(All(xml, "Parcel")));
+            Assert.Equal(new[] { "outer", "hide" }, All(One(xml, "Surface", "G"), "Boundary").Select(b => (string)b.Attribute("bndType")));
             XElement arc = All(One(xml, "Alignment", "V"), "Curve").Single();
             Assert.Equal("cw", (string)arc.Attribute("rot"));
             Assert.Equal(new[] { 0, 1100.0 }, Nums(arc.Element(arc.Name.Namespace + "PI")).Select(v => Math.Round(v, 6)));
