@@ -66,7 +66,7 @@ namespace PelsaTia
             XmlAttribute node = this.document.CreateAttribute("xmlns");
             node.Value = "http://xml.hexagon.com/schema/HeXML-1.3";
             this.HexaNode.Attributes.Append(node);
-            node = this.document.CreateAttribute("xsi", "schemaLocation", "http://xml.hexagon.com/schema/HeXML-1.3 http://xml.hexagon.com/schema/HeXML-1.3.xsd");
+            node = this.document.CreateAttribute("xsi", "schemaLocation", "http://www.w3.org/2001/XMLSchema-instance");
             node.Value = "http://xml.hexagon.com/schema/HeXML-1.3 http://xml.hexagon.com/schema/HeXML-1.3.xsd";
             this.HexaNode.Attributes.Append(node);
             node = this.document.CreateAttribute("xmlns:landxml");
@@ -619,6 +619,7 @@ namespace PelsaTia
                         node6.Attributes.Append(node);
                         XmlNode node7 = this.document.CreateNode(XmlNodeType.Element, "CoordGeom", "");
                         node6.AppendChild(node7);
+                        node2.AppendChild(node6);
                         foreach (DataRow row in table.Rows)
                         {
                             Alrinor.expHexml.Refresh();

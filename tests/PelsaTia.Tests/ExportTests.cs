@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -52,6 +53,22 @@ namespace PelsaTia.Tests
             Assert.Single(All(road, "ParaCurve"));
             Assert.Single(All(One(xml, "Alignment", "Road_A_FG_0"), "ProfAlign"));   // the writer's own alignment per chosen profile
             Assert.Equal(2, All(One(xml, "PlanFeature", "FENCE"), "Line").Count());
+            DataSet features = new DataSet();   // a caller's feature data set of two tables: two plan features
+            foreach (string name in new[] { "F1", "F2" })
+            {
+                DataTable table = features.Tables.Add(name);
+                foreach (string col in new[] { "typ", "start x", "start y", "start z", "end x", "end y", "end z" })
+                    table.Columns.Add(col);
+                table.Rows.Add("Line", 0, 0, 0, 1, 1, 0);
+            }
+            string file = Path.GetTempFileName();
+            HeXMLWriter writer = new HeXMLWriter(file);
+            writer.AddNodeHeXML();
+            writer.AddFeaturesLinesLandXML(new List<DataSet> { features });
+            writer.Write();
+            Assert.Equal(new[] { "F1", "F2" }, Names(All(XElement.Load(file), "PlanFeature")));
+            Assert.Equal("http://www.w3.org/2001/XMLSchema-instance",   // the vendor node's schemaLocation is of the xsi namespace
+                writer.document.DocumentElement["HexagonLandXML"].Attributes["xsi:schemaLocation"].NamespaceURI);
             Assert.Equal(new[] { "Lot 1", "Lot 2" }, Names(One(xml, "Parcels", "Site 1").Elements()));
             XElement hexagon = All(xml, "HexagonLandXML").Single();
             Assert.Equal(new[] { "P1", "P2", "P3", "P4", "S1" }, Names(All(hexagon, "Point")));
@@ -74,6 +91,8 @@ namespace PelsaTia.Tests
         {
             XElement xml = Export(Civil.Data("export-feet.dwg.xml"), out exportHexML dialog, out List<string> report);
             Assert.DoesNotContain(Civil.All(Civil.Tree(dialog).Nodes), n => n.Text == "Other points");   // every point is in a group
+            Assert.DoesNotContain(Civil.Field<List<DataSet>>(dialog, "m_dataSetAligsGeom").SelectMany(d => d.Tables.Cast<DataTable>()).SelectMany(t => t.Rows.Cast<DataRow>()),
+                r => r["LengthAlig"] == DBNull.Value || r["SiteName"] == DBNull.Value || r["sta Start"] == DBNull.Value);   // each row of a spiral group too
             dialog.Close();
             Assert.Equal("USSurveyFoot", (string)All(xml, "Imperial").Single().Attribute("linearUnit"));
             Assert.Equal(new[] { "Lot", "Lot" }, Names(All(xml, "Parcel")));
@@ -81,10 +100,14 @@ namespace PelsaTia.Tests
             XElement arc = All(One(xml, "Alignment", "V"), "Curve").Single();
             Assert.Equal("cw", (string)arc.Attribute("rot"));
             Assert.Equal(new[] { 0, 1100.0 }, Nums(arc.Element(arc.Name.Namespace + "PI")).Select(v => Math.Round(v, 6)));
-            // circular crest and sag, parabolic crest, asymmetric sag (its two lengths): the radius is written without sign
-            Assert.Equal(new[] { "PVI", "CircCurve 50 1000 200 20", "CircCurve 40 800 400 10", "ParaCurve 60  600 20", "ParaCurve 80  800 10", "PVI" },
+            // circular crest and sag, parabolic crest, asymmetric sag (its two lengths): a crest's radius is negative
+            Assert.Equal(new[] { "PVI", "CircCurve 50 -1000 200 20", "CircCurve 40 800 400 10", "ParaCurve 60  600 20", "ParaCurve 80  800 10", "PVI" },
                 All(One(xml, "Alignment", "V_FG_0"), "ProfAlign").Single().Elements().Select(e => e.Name.LocalName == "PVI" ? "PVI"
                     : e.Name.LocalName + " " + (string)e.Attribute("length") + " " + (string)e.Attribute("radius") + " " + e.Value));
+            // a spiral group that is both the first and the last entity of its alignment keeps all its parts
+            foreach (string group in new[] { "S", "SS", "SCS", "STS", "SSCSS", "SCSCS" })   // spiral, curve, tangent
+                Assert.Equal(group.Select(c => c == 'S' ? "Spiral" : c == 'C' ? "Curve" : "Line"),
+                    All(One(xml, "Alignment", group), "CoordGeom").Single().Elements().Select(e => e.Name.LocalName));
         }
     }
 }

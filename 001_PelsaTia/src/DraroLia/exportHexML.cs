@@ -254,8 +254,8 @@ namespace PelsaTia
                                 //the LandXml standard, the radius is positive for a curve that changes
                                 //direction from left to right and negative for a curve that changes 
                                 //direction from right to left. AeccPVI.aeccRadius is never negative, 
-                                //so it is the absolute value of the LandXml radius.
-                                row[4] = Math.Abs(radius);
+                                //so the sign is set above: negative for a crest.
+                                row[4] = radius;
 
                                 row[5] = length;
 

@@ -162,9 +162,9 @@ namespace PelsaTia
                                 row[14] = "INF";
                             }
                         }
-                        int idBefore = aleEntity.EntityBefore;
-                        AlignmentEntity aleEntityBefore = aleColl.EntityAtId(idBefore);
-                        if (aleEntityBefore.EntityType == AlignmentEntityType.Line)
+                        AlignmentEntity aleEntityBefore = null;
+                        try { aleEntityBefore = aleColl.EntityAtId(aleEntity.EntityBefore); } catch (System.Exception) { } // none before the alignment's first entity: as a line
+                        if (aleEntityBefore == null || aleEntityBefore.EntityType == AlignmentEntityType.Line)
                         {
                             row[15] = "INF";
                         }
@@ -181,7 +181,7 @@ namespace PelsaTia
 
                         if (aleEntityAfter != null)
                         {
-                            if (aleEntityAfter.EntityType == AlignmentEntityType.Spiral && aleEntityBefore.EntityType == AlignmentEntityType.Arc)
+                            if (aleEntityAfter.EntityType == AlignmentEntityType.Spiral && aleEntityBefore != null && aleEntityBefore.EntityType == AlignmentEntityType.Arc)
                             {
                                 AlignmentArc aleEntityBeforeArc = (AlignmentArc)aleEntityBefore;
                                 if (aleEntityBeforeArc.Clockwise == true)
@@ -193,7 +193,7 @@ namespace PelsaTia
                                     row[11] = (aleSpiral.A) * (-1);
                                 }
                             }
-                            else if (aleEntityAfter.EntityType == AlignmentEntityType.Arc && aleEntityBefore.EntityType == AlignmentEntityType.Spiral)
+                            else if (aleEntityAfter.EntityType == AlignmentEntityType.Arc && aleEntityBefore != null && aleEntityBefore.EntityType == AlignmentEntityType.Spiral)
                             {
                                 AlignmentArc aleEntityNextArc = (AlignmentArc)aleEntityAfter;
                                 if (aleEntityNextArc.Clockwise == true)
@@ -206,7 +206,7 @@ namespace PelsaTia
                                 }
 
                             }
-                            else if (aleEntityAfter.EntityType == AlignmentEntityType.Arc && aleEntityBefore.EntityType == AlignmentEntityType.Line)
+                            else if (aleEntityAfter.EntityType == AlignmentEntityType.Arc && (aleEntityBefore == null || aleEntityBefore.EntityType == AlignmentEntityType.Line))
                             {
                                 AlignmentArc aleEntityNextArc = (AlignmentArc)aleEntityAfter;
                                 if (aleEntityNextArc.Clockwise == true)
@@ -218,7 +218,7 @@ namespace PelsaTia
                                     row[11] = (aleSpiral.A) * (-1);
                                 }
                             }
-                            else if (aleEntityAfter.EntityType == AlignmentEntityType.Line && aleEntityBefore.EntityType == AlignmentEntityType.Arc)
+                            else if (aleEntityAfter.EntityType == AlignmentEntityType.Line && aleEntityBefore != null && aleEntityBefore.EntityType == AlignmentEntityType.Arc)
                             {
                                 AlignmentArc aleEntityBeforeArc = (AlignmentArc)aleEntityBefore;
                                 if (aleEntityBeforeArc.Clockwise == true)
@@ -230,7 +230,7 @@ namespace PelsaTia
                                     row[11] = (aleSpiral.A) * (-1);
                                 }
                             }
-                            else if (aleEntityAfter.EntityType == AlignmentEntityType.Arc && aleEntityBefore.EntityType == AlignmentEntityType.Arc)
+                            else if (aleEntityAfter.EntityType == AlignmentEntityType.Arc && aleEntityBefore != null && aleEntityBefore.EntityType == AlignmentEntityType.Arc)
                             {
                                 AlignmentArc aleEntityNextArc = (AlignmentArc)aleEntityAfter;
                                 if (aleEntityNextArc.Clockwise == true)
@@ -361,9 +361,9 @@ namespace PelsaTia
                                 }
                                 catch (System.Exception ex2)
                                 {
-                                    int idAfter = aleEntity.EntityAfter;
-                                    AlignmentEntity aleEntityAfter = aleColl.EntityAtId(idAfter);
-                                    if (aleEntityAfter.EntityType == AlignmentEntityType.Line)
+                                    AlignmentEntity aleEntityAfter = null;
+                                    try { aleEntityAfter = aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { } // none after the alignment's last entity: as a line
+                                    if (aleEntityAfter == null || aleEntityAfter.EntityType == AlignmentEntityType.Line)
                                     {
                                         row[14] = "INF";
                                     }
@@ -382,9 +382,9 @@ namespace PelsaTia
                                     }
                                 }
 
-                                int idBefore = aleEntity.EntityBefore;
-                                AlignmentEntity aleEntityBefore = aleColl.EntityAtId(idBefore);
-                                if (aleEntityBefore.EntityType == AlignmentEntityType.Line)
+                                AlignmentEntity aleEntityBefore = null;
+                                try { aleEntityBefore = aleColl.EntityAtId(aleEntity.EntityBefore); } catch (System.Exception) { } // none before the alignment's first entity: as a line
+                                if (aleEntityBefore == null || aleEntityBefore.EntityType == AlignmentEntityType.Line)
                                 {
                                     row[15] = "INF";
                                 }
@@ -418,9 +418,9 @@ namespace PelsaTia
                                 }
                                 catch (System.Exception ex2)
                                 {
-                                    int idAfter = aleEntity.EntityAfter;
-                                    AlignmentEntity aleEntityAfter = aleColl.EntityAtId(idAfter);
-                                    if (aleEntityAfter.EntityType == AlignmentEntityType.Line)
+                                    AlignmentEntity aleEntityAfter = null;
+                                    try { aleEntityAfter = aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { } // none after the alignment's last entity: as a line
+                                    if (aleEntityAfter == null || aleEntityAfter.EntityType == AlignmentEntityType.Line)
                                     {
                                         row[11] = aleSCS.SpiralIn.A;
                                     }
@@ -543,9 +543,9 @@ namespace PelsaTia
                                 spiralOutRow[18] = aleSCS.SpiralOut.SPIPoint.X;
                                 spiralOutRow[19] = aleSCS.SpiralOut.SPIPoint.Y;
 
-                                int idAfter = aleEntity.EntityAfter;
-                                AlignmentEntity aleEntityAfter = aleColl.EntityAtId(idAfter);
-                                if (aleEntityAfter.EntityType == AlignmentEntityType.Line)
+                                AlignmentEntity aleEntityAfter = null;
+                                try { aleEntityAfter = aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { } // none after the alignment's last entity: as a line
+                                if (aleEntityAfter == null || aleEntityAfter.EntityType == AlignmentEntityType.Line)
                                 {
                                     spiralOutRow[14] = "INF";
                                 }
@@ -582,9 +582,9 @@ namespace PelsaTia
                                 }
                                 catch (System.Exception ex2)
                                 {
-                                    int idBefore = aleEntity.EntityBefore;
-                                    AlignmentEntity aleEntityBefore = aleColl.EntityAtId(idBefore);
-                                    if (aleEntityBefore.EntityType == AlignmentEntityType.Line)
+                                    AlignmentEntity aleEntityBefore = null;
+                                    try { aleEntityBefore = aleColl.EntityAtId(aleEntity.EntityBefore); } catch (System.Exception) { } // none before the alignment's first entity: as a line
+                                    if (aleEntityBefore == null || aleEntityBefore.EntityType == AlignmentEntityType.Line)
                                     {
                                         spiralOutRow[15] = "INF";
                                     }
@@ -680,9 +680,9 @@ namespace PelsaTia
                                 row[19] = aleSCurve.Spiral1.SPIPoint.Y;
 
 
-                                int idBefore = aleEntity.EntityBefore;
-                                AlignmentEntity aleEntityBefore = aleColl.EntityAtId(idBefore);
-                                if (aleEntityBefore.EntityType == AlignmentEntityType.Line)
+                                AlignmentEntity aleEntityBefore = null;
+                                try { aleEntityBefore = aleColl.EntityAtId(aleEntity.EntityBefore); } catch (System.Exception) { } // none before the alignment's first entity: as a line
+                                if (aleEntityBefore == null || aleEntityBefore.EntityType == AlignmentEntityType.Line)
                                 {
                                     row[15] = "INF";
                                 }
@@ -725,6 +725,10 @@ namespace PelsaTia
 
                                 object[] spiral2Row = new object[23];
                                 spiral2Row[0] = aleEntityCounter;
+                                spiral2Row[12] = alig.Name;
+                                spiral2Row[13] = alig.Length;
+                                spiral2Row[16] = alig.SiteName;
+                                spiral2Row[20] = alig.StartingStation;
                                 spiral2Row[1] = "Spiral";
                                 spiral2Row[2] = aleSCurve.Spiral2.StartPoint.X;
                                 spiral2Row[3] = aleSCurve.Spiral2.StartPoint.Y;
@@ -825,6 +829,10 @@ namespace PelsaTia
 
                                 object[] spiral3Row = new object[23];
                                 spiral3Row[0] = aleEntityCounter;
+                                spiral3Row[12] = alig.Name;
+                                spiral3Row[13] = alig.Length;
+                                spiral3Row[16] = alig.SiteName;
+                                spiral3Row[20] = alig.StartingStation;
                                 spiral3Row[1] = "Spiral";
                                 spiral3Row[2] = aleSCurve.Spiral3.StartPoint.X;
                                 spiral3Row[3] = aleSCurve.Spiral3.StartPoint.Y;
@@ -877,6 +885,10 @@ namespace PelsaTia
 
                                 object[] spiral4Row = new object[23];
                                 spiral4Row[0] = aleEntityCounter;
+                                spiral4Row[12] = alig.Name;
+                                spiral4Row[13] = alig.Length;
+                                spiral4Row[16] = alig.SiteName;
+                                spiral4Row[20] = alig.StartingStation;
                                 spiral4Row[1] = "Spiral";
                                 spiral4Row[2] = aleSCurve.Spiral4.StartPoint.X;
                                 spiral4Row[3] = aleSCurve.Spiral4.StartPoint.Y;
@@ -913,9 +925,9 @@ namespace PelsaTia
 
                                 if (aleSCurve.Spiral3.Length != 0) { spiral4Row[15] = "INF"; }
 
-                                int idAfter = aleEntity.EntityAfter;
-                                AlignmentEntity aleEntityAfter = aleColl.EntityAtId(idAfter);
-                                if (aleEntityAfter.EntityType == AlignmentEntityType.Line)
+                                AlignmentEntity aleEntityAfter = null;
+                                try { aleEntityAfter = aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { } // none after the alignment's last entity: as a line
+                                if (aleEntityAfter == null || aleEntityAfter.EntityType == AlignmentEntityType.Line)
                                 {
                                     spiral4Row[14] = "INF";
                                 }
@@ -1081,9 +1093,9 @@ namespace PelsaTia
                         if (aleSCSCS.Arc1.Length != 0) { row[14] = aleSCSCS.Arc1.Radius; } else { row[14] = "INF"; }
 
 
-                        int idBefore = aleEntity.EntityBefore;
-                        AlignmentEntity aleEntityBefore = aleColl.EntityAtId(idBefore);
-                        if (aleEntityBefore.EntityType == AlignmentEntityType.Line)
+                        AlignmentEntity aleEntityBefore = null;
+                        try { aleEntityBefore = aleColl.EntityAtId(aleEntity.EntityBefore); } catch (System.Exception) { } // none before the alignment's first entity: as a line
+                        if (aleEntityBefore == null || aleEntityBefore.EntityType == AlignmentEntityType.Line)
                         {
                             row[15] = "INF";
                         }
@@ -1247,9 +1259,9 @@ namespace PelsaTia
 
                         spiral3Row[22] = aleSCSCS.Spiral3.StartStation;
 
-                        int idAfter = aleEntity.EntityAfter;
-                        AlignmentEntity aleEntityAfter = aleColl.EntityAtId(idAfter);
-                        if (aleEntityAfter.EntityType == AlignmentEntityType.Line)
+                        AlignmentEntity aleEntityAfter = null;
+                        try { aleEntityAfter = aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { } // none after the alignment's last entity: as a line
+                        if (aleEntityAfter == null || aleEntityAfter.EntityType == AlignmentEntityType.Line)
                         {
                             spiral3Row[14] = "INF";
                         }
@@ -1347,9 +1359,9 @@ namespace PelsaTia
                                 }
                             }
 
-                            int idBefore = aleEntity.EntityBefore;
-                            AlignmentEntity aleEntityBefore = aleColl.EntityAtId(idBefore);
-                            if (aleEntityBefore.EntityType == AlignmentEntityType.Line)
+                            AlignmentEntity aleEntityBefore = null;
+                            try { aleEntityBefore = aleColl.EntityAtId(aleEntity.EntityBefore); } catch (System.Exception) { } // none before the alignment's first entity: as a line
+                            if (aleEntityBefore == null || aleEntityBefore.EntityType == AlignmentEntityType.Line)
                             {
                                 row[15] = "INF";
                             }
@@ -1458,9 +1470,9 @@ namespace PelsaTia
                                     }
                                 }
 
-                                int idAfter = aleEntity.EntityAfter;
-                                AlignmentEntity aleEntityAfter = aleColl.EntityAtId(idAfter);
-                                if (aleEntityAfter.EntityType == AlignmentEntityType.Line)
+                                AlignmentEntity aleEntityAfter = null;
+                                try { aleEntityAfter = aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { } // none after the alignment's last entity: as a line
+                                if (aleEntityAfter == null || aleEntityAfter.EntityType == AlignmentEntityType.Line)
                                 {
                                     spiralOutRow[14] = "INF";
                                 }
