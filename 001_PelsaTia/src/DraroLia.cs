@@ -670,10 +670,6 @@ namespace PelsaTia
                             }
                         }
                     }
-                    if (node6 != null)
-                    {
-                        node2.AppendChild(node6);
-                    }
                 }
                 if (dataSet.Count > 0)
                 {
