@@ -670,6 +670,10 @@ namespace PelsaTia
                             }
                         }
                     }
+                    if (node6 != null)
+                    {
+                        node2.AppendChild(node6);
+                    }
                 }
                 if (dataSet.Count > 0)
                 {
