@@ -1209,7 +1209,7 @@ namespace PelsaTia
                         }
                         else
                         {
-                            num2++;
+                            num2 = Convert.ToInt32(row3["Nr"]);
                             XmlNode node11 = this.document.CreateNode(XmlNodeType.Element, "PntList3D", "");
                             node11.InnerText = str3;
                             XmlNode node12 = this.document.CreateNode(XmlNodeType.Element, "Breakline", "");
@@ -2576,7 +2576,7 @@ namespace PelsaTia
                         {
                             flag7 = false;
                         }
-                        if (flag7)
+                        if (flag7 && s != "")
                         {
                             Convert.ToDouble(s);
                         }

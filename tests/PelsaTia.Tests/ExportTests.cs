@@ -97,6 +97,8 @@ namespace PelsaTia.Tests
             Assert.Equal("USSurveyFoot", (string)All(xml, "Imperial").Single().Attribute("linearUnit"));
             Assert.Equal(new[] { "Lot", "Lot" }, Names(All(xml, "Parcel")));
             Assert.Equal(new[] { "outer", "hide" }, All(One(xml, "Surface", "G"), "Boundary").Select(b => (string)b.Attribute("bndType")));
+            // the 2D polyline breakline is left out: the next one keeps its number and all its points
+            Assert.Equal(new[] { "1 6", "3 9" }, All(One(xml, "Surface", "G"), "Breakline").Select(b => (string)b.Attribute("desc") + " " + b.Value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Length));
             XElement arc = All(One(xml, "Alignment", "V"), "Curve").Single();
             Assert.Equal("cw", (string)arc.Attribute("rot"));
             Assert.Equal(new[] { 0, 1100.0 }, Nums(arc.Element(arc.Name.Namespace + "PI")).Select(v => Math.Round(v, 6)));
@@ -108,6 +110,10 @@ namespace PelsaTia.Tests
             foreach (string group in new[] { "S", "SS", "SCS", "STS", "SSCSS", "SCSCS" })   // spiral, curve, tangent
                 Assert.Equal(group.Select(c => c == 'S' ? "Spiral" : c == 'C' ? "Curve" : "Line"),
                     All(One(xml, "Alignment", group), "CoordGeom").Single().Elements().Select(e => e.Name.LocalName));
+            Assert.DoesNotContain(All(xml, "Spiral"), s => (string)s.Attribute("spiType") == "");
+            Assert.All(All(One(xml, "Alignment", "CTC"), "Curve"), c => Assert.NotNull(c.Element(c.Name.Namespace + "Center")));
+            // every part of a counter-clockwise alignment turns ccw: the inner spirals of a group, the last spiral after an arc
+            Assert.Equal(Enumerable.Repeat("ccw", 8), All(One(xml, "Alignment", "CCW"), "CoordGeom").Single().Elements().Select(e => (string)e.Attribute("rot")));
         }
     }
 }

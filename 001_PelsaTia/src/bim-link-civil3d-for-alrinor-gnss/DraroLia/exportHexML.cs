@@ -243,6 +243,10 @@ namespace PelsaTia
                                 }
                             }
                         }
+                        else if (aleEntityBefore != null && aleEntityBefore.EntityType == AlignmentEntityType.Arc && ((AlignmentArc)aleEntityBefore).Clockwise == false)
+                        {
+                            row[11] = (aleSpiral.A) * (-1); // none after the alignment's last entity: as a line
+                        }
                         dataTableAchse.Rows.Add(row);
                     }
                 }
@@ -737,6 +741,7 @@ namespace PelsaTia
                                 spiral2Row[8] = aleSCurve.Spiral2.Length;
                                 spiral2Row[9] = aleSCurve.Spiral2.StartDirection;
                                 spiral2Row[11] = aleSCurve.Spiral2.A;
+                                if (aleSCurve.Arc.Clockwise == false) { spiral2Row[11] = (aleSCurve.Spiral2.A) * (-1); }
                                 spiral2Row[14] = 0;
                                 spiral2Row[22] = aleSCurve.Spiral2.StartStation;
 
@@ -841,6 +846,7 @@ namespace PelsaTia
                                 spiral3Row[8] = aleSCurve.Spiral3.Length;
                                 spiral3Row[9] = aleSCurve.Spiral3.StartDirection;
                                 spiral3Row[11] = aleSCurve.Spiral3.A;
+                                if (aleSCurve.Arc.Clockwise == false) { spiral3Row[11] = (aleSCurve.Spiral3.A) * (-1); }
                                 spiral3Row[14] = 0;
                                 spiral3Row[22] = aleSCurve.Spiral3.StartStation;
 
@@ -935,6 +941,7 @@ namespace PelsaTia
                                 {
                                     AlignmentArc aleArcNext = (AlignmentArc)aleEntityAfter;
                                     spiral4Row[14] = aleSCurve.Spiral4.RadiusOut;
+                                    if (aleArcNext.Clockwise == false) { spiral4Row[11] = (aleSCurve.Spiral4.A) * (-1); }
                                 }
                                 else if (aleEntityAfter.EntityType == AlignmentEntityType.Spiral)
                                 {
@@ -1029,6 +1036,8 @@ namespace PelsaTia
                         arc2Row[8] = aleCTC.Arc2.Length;
                         arc2Row[9] = aleCTC.Arc2.StartDirection;
                         arc2Row[22] = aleCTC.Arc2.StartStation;
+                        arc2Row[4] = aleCTC.Arc2.CenterPoint.X;
+                        arc2Row[5] = aleCTC.Arc2.CenterPoint.Y;
                         if (aleCTC.Arc2.Clockwise == true)
                         {
                             arc2Row[10] = aleCTC.Arc2.Radius;
@@ -1183,6 +1192,26 @@ namespace PelsaTia
                         spiral2Row[8] = aleSCSCS.Spiral2.Length;
                         spiral2Row[9] = aleSCSCS.Spiral2.StartDirection;
                         spiral2Row[22] = aleSCSCS.Spiral2.StartStation;
+                        if (aleSCSCS.Spiral2.SpiralDefinition == SpiralType.Clothoid)
+                        {
+                            spiral2Row[21] = "clothoid";
+                        }
+                        else if (aleSCSCS.Spiral2.SpiralDefinition == SpiralType.Bloss)
+                        {
+                            spiral2Row[21] = "bloss";
+                        }
+                        else if (aleSCSCS.Spiral2.SpiralDefinition == SpiralType.SineHalfWaveDiminishTangent)
+                        {
+                            spiral2Row[21] = "SineHalfWave";
+                        }
+                        else if (aleSCSCS.Spiral2.SpiralDefinition == SpiralType.Sinusoidal)
+                        {
+                            spiral2Row[21] = "Sinusoidal";
+                        }
+                        else if (aleSCSCS.Spiral2.SpiralDefinition == SpiralType.BiQuadratic)
+                        {
+                            spiral2Row[21] = "BiQuadratic";
+                        }
                         if (aleSCSCS.Arc2.Length != 0) { spiral2Row[14] = aleSCSCS.Arc2.Radius; } else { spiral2Row[14] = "INF"; }
 
                         if (aleSCSCS.Arc1.Length != 0) { spiral2Row[15] = aleSCSCS.Arc1.Radius; } else { spiral2Row[15] = "INF"; }
@@ -1258,6 +1287,26 @@ namespace PelsaTia
                         if (aleSCSCS.Arc2.Length != 0) { spiral3Row[15] = aleSCSCS.Arc2.Radius; } else { spiral3Row[15] = "INF"; }
 
                         spiral3Row[22] = aleSCSCS.Spiral3.StartStation;
+                        if (aleSCSCS.Spiral3.SpiralDefinition == SpiralType.Clothoid)
+                        {
+                            spiral3Row[21] = "clothoid";
+                        }
+                        else if (aleSCSCS.Spiral3.SpiralDefinition == SpiralType.Bloss)
+                        {
+                            spiral3Row[21] = "bloss";
+                        }
+                        else if (aleSCSCS.Spiral3.SpiralDefinition == SpiralType.SineHalfWaveDiminishTangent)
+                        {
+                            spiral3Row[21] = "SineHalfWave";
+                        }
+                        else if (aleSCSCS.Spiral3.SpiralDefinition == SpiralType.Sinusoidal)
+                        {
+                            spiral3Row[21] = "Sinusoidal";
+                        }
+                        else if (aleSCSCS.Spiral3.SpiralDefinition == SpiralType.BiQuadratic)
+                        {
+                            spiral3Row[21] = "BiQuadratic";
+                        }
 
                         AlignmentEntity aleEntityAfter = null;
                         try { aleEntityAfter = aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { } // none after the alignment's last entity: as a line
