@@ -162,8 +162,7 @@ namespace PelsaTia
                                 row[14] = "INF";
                             }
                         }
-                        AlignmentEntity aleEntityBefore = null;
-                        try { aleEntityBefore = aleColl.EntityAtId(aleEntity.EntityBefore); } catch (System.Exception) { } // none before the alignment's first entity: as a line
+                        AlignmentEntity aleEntityBefore = EntityBeforeOrNull(aleColl, aleEntity);
                         if (aleEntityBefore == null || aleEntityBefore.EntityType == AlignmentEntityType.Line)
                         {
                             row[15] = "INF";
@@ -365,8 +364,7 @@ namespace PelsaTia
                                 }
                                 catch (System.Exception ex2)
                                 {
-                                    AlignmentEntity aleEntityAfter = null;
-                                    try { aleEntityAfter = aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { } // none after the alignment's last entity: as a line
+                                    AlignmentEntity aleEntityAfter = EntityAfterOrNull(aleColl, aleEntity);
                                     if (aleEntityAfter == null || aleEntityAfter.EntityType == AlignmentEntityType.Line)
                                     {
                                         row[14] = "INF";
@@ -386,8 +384,7 @@ namespace PelsaTia
                                     }
                                 }
 
-                                AlignmentEntity aleEntityBefore = null;
-                                try { aleEntityBefore = aleColl.EntityAtId(aleEntity.EntityBefore); } catch (System.Exception) { } // none before the alignment's first entity: as a line
+                                AlignmentEntity aleEntityBefore = EntityBeforeOrNull(aleColl, aleEntity);
                                 if (aleEntityBefore == null || aleEntityBefore.EntityType == AlignmentEntityType.Line)
                                 {
                                     row[15] = "INF";
@@ -422,8 +419,7 @@ namespace PelsaTia
                                 }
                                 catch (System.Exception ex2)
                                 {
-                                    AlignmentEntity aleEntityAfter = null;
-                                    try { aleEntityAfter = aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { } // none after the alignment's last entity: as a line
+                                    AlignmentEntity aleEntityAfter = EntityAfterOrNull(aleColl, aleEntity);
                                     if (aleEntityAfter == null || aleEntityAfter.EntityType == AlignmentEntityType.Line)
                                     {
                                         row[11] = aleSCS.SpiralIn.A;
@@ -547,8 +543,7 @@ namespace PelsaTia
                                 spiralOutRow[18] = aleSCS.SpiralOut.SPIPoint.X;
                                 spiralOutRow[19] = aleSCS.SpiralOut.SPIPoint.Y;
 
-                                AlignmentEntity aleEntityAfter = null;
-                                try { aleEntityAfter = aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { } // none after the alignment's last entity: as a line
+                                AlignmentEntity aleEntityAfter = EntityAfterOrNull(aleColl, aleEntity);
                                 if (aleEntityAfter == null || aleEntityAfter.EntityType == AlignmentEntityType.Line)
                                 {
                                     spiralOutRow[14] = "INF";
@@ -586,8 +581,7 @@ namespace PelsaTia
                                 }
                                 catch (System.Exception ex2)
                                 {
-                                    AlignmentEntity aleEntityBefore = null;
-                                    try { aleEntityBefore = aleColl.EntityAtId(aleEntity.EntityBefore); } catch (System.Exception) { } // none before the alignment's first entity: as a line
+                                    AlignmentEntity aleEntityBefore = EntityBeforeOrNull(aleColl, aleEntity);
                                     if (aleEntityBefore == null || aleEntityBefore.EntityType == AlignmentEntityType.Line)
                                     {
                                         spiralOutRow[15] = "INF";
@@ -684,8 +678,7 @@ namespace PelsaTia
                                 row[19] = aleSCurve.Spiral1.SPIPoint.Y;
 
 
-                                AlignmentEntity aleEntityBefore = null;
-                                try { aleEntityBefore = aleColl.EntityAtId(aleEntity.EntityBefore); } catch (System.Exception) { } // none before the alignment's first entity: as a line
+                                AlignmentEntity aleEntityBefore = EntityBeforeOrNull(aleColl, aleEntity);
                                 if (aleEntityBefore == null || aleEntityBefore.EntityType == AlignmentEntityType.Line)
                                 {
                                     row[15] = "INF";
@@ -931,8 +924,7 @@ namespace PelsaTia
 
                                 if (aleSCurve.Spiral3.Length != 0) { spiral4Row[15] = "INF"; }
 
-                                AlignmentEntity aleEntityAfter = null;
-                                try { aleEntityAfter = aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { } // none after the alignment's last entity: as a line
+                                AlignmentEntity aleEntityAfter = EntityAfterOrNull(aleColl, aleEntity);
                                 if (aleEntityAfter == null || aleEntityAfter.EntityType == AlignmentEntityType.Line)
                                 {
                                     spiral4Row[14] = "INF";
@@ -1102,8 +1094,7 @@ namespace PelsaTia
                         if (aleSCSCS.Arc1.Length != 0) { row[14] = aleSCSCS.Arc1.Radius; } else { row[14] = "INF"; }
 
 
-                        AlignmentEntity aleEntityBefore = null;
-                        try { aleEntityBefore = aleColl.EntityAtId(aleEntity.EntityBefore); } catch (System.Exception) { } // none before the alignment's first entity: as a line
+                        AlignmentEntity aleEntityBefore = EntityBeforeOrNull(aleColl, aleEntity);
                         if (aleEntityBefore == null || aleEntityBefore.EntityType == AlignmentEntityType.Line)
                         {
                             row[15] = "INF";
@@ -1308,8 +1299,7 @@ namespace PelsaTia
                             spiral3Row[21] = "BiQuadratic";
                         }
 
-                        AlignmentEntity aleEntityAfter = null;
-                        try { aleEntityAfter = aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { } // none after the alignment's last entity: as a line
+                        AlignmentEntity aleEntityAfter = EntityAfterOrNull(aleColl, aleEntity);
                         if (aleEntityAfter == null || aleEntityAfter.EntityType == AlignmentEntityType.Line)
                         {
                             spiral3Row[14] = "INF";
@@ -1408,8 +1398,7 @@ namespace PelsaTia
                                 }
                             }
 
-                            AlignmentEntity aleEntityBefore = null;
-                            try { aleEntityBefore = aleColl.EntityAtId(aleEntity.EntityBefore); } catch (System.Exception) { } // none before the alignment's first entity: as a line
+                            AlignmentEntity aleEntityBefore = EntityBeforeOrNull(aleColl, aleEntity);
                             if (aleEntityBefore == null || aleEntityBefore.EntityType == AlignmentEntityType.Line)
                             {
                                 row[15] = "INF";
@@ -1519,8 +1508,7 @@ namespace PelsaTia
                                     }
                                 }
 
-                                AlignmentEntity aleEntityAfter = null;
-                                try { aleEntityAfter = aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { } // none after the alignment's last entity: as a line
+                                AlignmentEntity aleEntityAfter = EntityAfterOrNull(aleColl, aleEntity);
                                 if (aleEntityAfter == null || aleEntityAfter.EntityType == AlignmentEntityType.Line)
                                 {
                                     spiralOutRow[14] = "INF";
@@ -1764,5 +1752,16 @@ namespace PelsaTia
 
 
 
+
+        //   The entity before or after aleEntity; null where the alignment has none, which the callers read as a line
+        private static AlignmentEntity EntityBeforeOrNull(AlignmentEntityCollection aleColl, AlignmentEntity aleEntity)
+        {
+            try { return aleColl.EntityAtId(aleEntity.EntityBefore); } catch (System.Exception) { return null; }
+        }
+
+        private static AlignmentEntity EntityAfterOrNull(AlignmentEntityCollection aleColl, AlignmentEntity aleEntity)
+        {
+            try { return aleColl.EntityAtId(aleEntity.EntityAfter); } catch (System.Exception) { return null; }
+        }
     }
 }
