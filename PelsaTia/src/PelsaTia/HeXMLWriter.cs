@@ -43,19 +43,19 @@ namespace PelsaTia
                 node.Value = "";
                 node.Value = Assembly.GetExecutingAssembly().GetName().Version.ToString();
                 newChild.Attributes.Append(node);
-                XmlNode node2 = this.document.CreateNode(XmlNodeType.Element, "Author", "");
+                XmlNode authorNode = this.document.CreateNode(XmlNodeType.Element, "Author", "");
                 node = this.document.CreateAttribute("company");
                 node.Value = "Example Instruments Ltd";
-                node2.Attributes.Append(node);
+                authorNode.Attributes.Append(node);
                 node = this.document.CreateAttribute("companyURL");
                 node.Value = "www.vendor.example";
-                node2.Attributes.Append(node);
+                authorNode.Attributes.Append(node);
                 node = this.document.CreateAttribute("timeStamp");
-                string str = string.Format(DateTime.Now.Year.ToString("D2"), new object[0]) + "-" + string.Format(DateTime.Now.Month.ToString("D2"), new object[0]) + "-" + string.Format(DateTime.Now.Day.ToString("D2"), new object[0]);
-                string str2 = string.Format(DateTime.Now.Hour.ToString("D2"), new object[0]) + ":" + string.Format(DateTime.Now.Minute.ToString("D2"), new object[0]) + ":" + string.Format(DateTime.Now.Second.ToString("D2"), new object[0]);
-                node.Value = str + "T" + str2;
-                node2.Attributes.Append(node);
-                newChild.AppendChild(node2);
+                string dateText = string.Format(DateTime.Now.Year.ToString("D2"), new object[0]) + "-" + string.Format(DateTime.Now.Month.ToString("D2"), new object[0]) + "-" + string.Format(DateTime.Now.Day.ToString("D2"), new object[0]);
+                string timeText = string.Format(DateTime.Now.Hour.ToString("D2"), new object[0]) + ":" + string.Format(DateTime.Now.Minute.ToString("D2"), new object[0]) + ":" + string.Format(DateTime.Now.Second.ToString("D2"), new object[0]);
+                node.Value = dateText + "T" + timeText;
+                authorNode.Attributes.Append(node);
+                newChild.AppendChild(authorNode);
                 this.document["LandXML"].AppendChild(newChild);
             }
         }
@@ -76,17 +76,17 @@ namespace PelsaTia
             node = this.document.CreateAttribute("name");
             node.Value = "None";
             newChild.Attributes.Append(node);
-            XmlNode node3 = this.document.CreateNode(XmlNodeType.Element, "Ellipsoid", "");
+            XmlNode ellipsoidNode = this.document.CreateNode(XmlNodeType.Element, "Ellipsoid", "");
             node = this.document.CreateAttribute("name");
             node.Value = "None";
-            node3.Attributes.Append(node);
+            ellipsoidNode.Attributes.Append(node);
             node = this.document.CreateAttribute("SemiMajorAxis");
             node.Value = "0.000000";
-            node3.Attributes.Append(node);
+            ellipsoidNode.Attributes.Append(node);
             node = this.document.CreateAttribute("ReciprocFlattening");
             node.Value = "270.000000";
-            node3.Attributes.Append(node);
-            newChild.AppendChild(node3);
+            ellipsoidNode.Attributes.Append(node);
+            newChild.AppendChild(ellipsoidNode);
             this.HexaNode.AppendChild(newChild);
             this.document["LandXML"].AppendChild(this.HexaNode);
         }
@@ -96,11 +96,11 @@ namespace PelsaTia
             this.fileName = fileName;
             this.document = new XmlDocument();
             XmlElement documentElement = this.document.DocumentElement;
-            XmlDeclaration newChild = this.document.CreateXmlDeclaration("1.0", null, null);
-            this.document.InsertBefore(newChild, documentElement);
+            XmlDeclaration declaration = this.document.CreateXmlDeclaration("1.0", null, null);
+            this.document.InsertBefore(declaration, documentElement);
             XmlNode node = this.document.CreateNode(XmlNodeType.Element, "LandXML", "");
-            string str = string.Format(DateTime.Now.Year.ToString("D2"), new object[0]) + "-" + string.Format(DateTime.Now.Month.ToString("D2"), new object[0]) + "-" + string.Format(DateTime.Now.Day.ToString("D2"), new object[0]);
-            string str2 = string.Format(DateTime.Now.Hour.ToString("D2"), new object[0]) + ":" + string.Format(DateTime.Now.Minute.ToString("D2"), new object[0]) + ":" + string.Format(DateTime.Now.Second.ToString("D2"), new object[0]);
+            string dateText = string.Format(DateTime.Now.Year.ToString("D2"), new object[0]) + "-" + string.Format(DateTime.Now.Month.ToString("D2"), new object[0]) + "-" + string.Format(DateTime.Now.Day.ToString("D2"), new object[0]);
+            string timeText = string.Format(DateTime.Now.Hour.ToString("D2"), new object[0]) + ":" + string.Format(DateTime.Now.Minute.ToString("D2"), new object[0]) + ":" + string.Format(DateTime.Now.Second.ToString("D2"), new object[0]);
             XmlAttribute attribute = this.document.CreateAttribute("xmlns");
             attribute.Value = "http://www.landxml.org/schema/LandXML-1.2";
             node.Attributes.Append(attribute);
@@ -111,10 +111,10 @@ namespace PelsaTia
             attribute.Value = "http://www.landxml.org/schema/LandXML-1.2 http://www.landxml.org/schema/LandXML-1.2/LandXML-1.2.xsd";
             node.Attributes.Append(attribute);
             attribute = this.document.CreateAttribute("date");
-            attribute.Value = str;
+            attribute.Value = dateText;
             node.Attributes.Append(attribute);
             attribute = this.document.CreateAttribute("time");
-            attribute.Value = str2;
+            attribute.Value = timeText;
             node.Attributes.Append(attribute);
             attribute = this.document.CreateAttribute("version");
             attribute.Value = "1.2";
@@ -193,35 +193,35 @@ namespace PelsaTia
                     {
                         Application.DoEvents();
                         Cursor.Current = Cursors.WaitCursor;
-                        XmlNode node3 = this.document.CreateNode(XmlNodeType.Element, "CgPoint", "");
+                        XmlNode cgPointNode = this.document.CreateNode(XmlNodeType.Element, "CgPoint", "");
                         node = this.document.CreateAttribute("name");
                         node.Value = row["Name"].ToString();
                         if (node.Value != "")
                         {
-                            node3.Attributes.Append(node);
+                            cgPointNode.Attributes.Append(node);
                         }
                         node = this.document.CreateAttribute("desc");
                         node.Value = row["codeDesc"].ToString();
                         if (node.Value != "")
                         {
-                            node3.Attributes.Append(node);
+                            cgPointNode.Attributes.Append(node);
                         }
                         node = this.document.CreateAttribute("code");
                         node.Value = row["code"].ToString();
                         if (node.Value != "")
                         {
-                            node3.Attributes.Append(node);
+                            cgPointNode.Attributes.Append(node);
                         }
                         node = this.document.CreateAttribute("oID");
-                        string str2 = row["Name"].ToString() + row["Nummer"].ToString();
-                        node.Value = str2;
+                        string pointId = row["Name"].ToString() + row["Nummer"].ToString();
+                        node.Value = pointId;
                         if (node.Value != "")
                         {
-                            node3.Attributes.Append(node);
+                            cgPointNode.Attributes.Append(node);
                         }
-                        string str3 = string.Format("{0} {1} {2}", row["n"].ToString(), row["e"].ToString(), row["z"].ToString());
-                        node3.InnerText = str3;
-                        newChild.AppendChild(node3);
+                        string coordText = string.Format("{0} {1} {2}", row["n"].ToString(), row["e"].ToString(), row["z"].ToString());
+                        cgPointNode.InnerText = coordText;
+                        newChild.AppendChild(cgPointNode);
                     }
                     if (Alrinor.expHexml != null)
                     {
@@ -253,22 +253,22 @@ namespace PelsaTia
                     PelsaTiaLinkNet.Objects.HeXML_Point point = points[i];
                     Application.DoEvents();
                     Cursor.Current = Cursors.WaitCursor;
-                    XmlNode node3 = this.document.CreateNode(XmlNodeType.Element, "CgPoint", "");
+                    XmlNode cgPointNode = this.document.CreateNode(XmlNodeType.Element, "CgPoint", "");
                     XmlAttribute node = this.document.CreateAttribute("name");
                     node.Value = point.Description_Name;
-                    node3.Attributes.Append(node);
+                    cgPointNode.Attributes.Append(node);
                     node = this.document.CreateAttribute("desc");
                     node.Value = "";
-                    node3.Attributes.Append(node);
+                    cgPointNode.Attributes.Append(node);
                     node = this.document.CreateAttribute("code");
                     node.Value = "";
-                    node3.Attributes.Append(node);
+                    cgPointNode.Attributes.Append(node);
                     node = this.document.CreateAttribute("oID");
                     node.Value = point.UniqueID;
-                    node3.Attributes.Append(node);
-                    string str = string.Format("{0} {1} {2}", point.Coordinate_Local_Grid.n, point.Coordinate_Local_Grid.e, point.Coordinate_Local_Grid.hghthO);
-                    node3.InnerText = str;
-                    newChild.AppendChild(node3);
+                    cgPointNode.Attributes.Append(node);
+                    string coordText = string.Format("{0} {1} {2}", point.Coordinate_Local_Grid.n, point.Coordinate_Local_Grid.e, point.Coordinate_Local_Grid.hghthO);
+                    cgPointNode.InnerText = coordText;
+                    newChild.AppendChild(cgPointNode);
                     if (Alrinor.expHexml != null)
                     {
                         if (Alrinor.expHexml.toolStripProgressBar1 != null)
@@ -309,22 +309,22 @@ namespace PelsaTia
                         {
                             Application.DoEvents();
                             Cursor.Current = Cursors.WaitCursor;
-                            XmlNode node4 = this.document.CreateNode(XmlNodeType.Element, "CgPoint", "");
+                            XmlNode cgPointNode = this.document.CreateNode(XmlNodeType.Element, "CgPoint", "");
                             XmlAttribute node = this.document.CreateAttribute("name");
                             node.Value = row["Name"].ToString();
-                            node4.Attributes.Append(node);
+                            cgPointNode.Attributes.Append(node);
                             node = this.document.CreateAttribute("desc");
                             node.Value = "";
-                            node4.Attributes.Append(node);
+                            cgPointNode.Attributes.Append(node);
                             node = this.document.CreateAttribute("code");
                             node.Value = "";
-                            node4.Attributes.Append(node);
+                            cgPointNode.Attributes.Append(node);
                             node = this.document.CreateAttribute("oID");
                             node.Value = row["Name"].ToString() + row["Nummer"].ToString();
-                            node4.Attributes.Append(node);
-                            newChild.AppendChild(node4);
-                            string str = string.Format("{0} {1} {2}", row["y"], row["x"], row["z"]);
-                            node4.InnerText = str;
+                            cgPointNode.Attributes.Append(node);
+                            newChild.AppendChild(cgPointNode);
+                            string coordText = string.Format("{0} {1} {2}", row["y"], row["x"], row["z"]);
+                            cgPointNode.InnerText = coordText;
                             if (Alrinor.expHexml != null)
                             {
                                 if (Alrinor.expHexml.toolStripProgressBar1 != null)
@@ -375,44 +375,44 @@ namespace PelsaTia
                         {
                             newChild.Attributes.Append(node);
                         }
-                        XmlNode node3 = this.document.CreateNode(XmlNodeType.Element, "Coordinates", "");
+                        XmlNode coordsNode = this.document.CreateNode(XmlNodeType.Element, "Coordinates", "");
                         XmlAttribute attribute2 = this.document.CreateAttribute("originalCoordSysKind");
                         attribute2.Value = "Grid";
-                        node3.Attributes.Append(attribute2);
+                        coordsNode.Attributes.Append(attribute2);
                         attribute2 = this.document.CreateAttribute("originalGeodeticDatumKind");
                         attribute2.Value = "Local";
-                        node3.Attributes.Append(attribute2);
+                        coordsNode.Attributes.Append(attribute2);
                         attribute2 = this.document.CreateAttribute("originalHeightKind");
                         attribute2.Value = "orthometric";
-                        node3.Attributes.Append(attribute2);
-                        XmlNode node4 = this.document.CreateNode(XmlNodeType.Element, "Local", "");
-                        XmlNode node5 = this.document.CreateNode(XmlNodeType.Element, "Grid", "");
+                        coordsNode.Attributes.Append(attribute2);
+                        XmlNode localNode = this.document.CreateNode(XmlNodeType.Element, "Local", "");
+                        XmlNode gridNode = this.document.CreateNode(XmlNodeType.Element, "Grid", "");
                         attribute2 = this.document.CreateAttribute("e");
                         attribute2.Value = row["e"].ToString();
-                        node5.Attributes.Append(attribute2);
+                        gridNode.Attributes.Append(attribute2);
                         attribute2 = this.document.CreateAttribute("n");
                         attribute2.Value = row["n"].ToString();
-                        node5.Attributes.Append(attribute2);
+                        gridNode.Attributes.Append(attribute2);
                         attribute2 = this.document.CreateAttribute("hghthO");
                         attribute2.Value = row["z"].ToString();
-                        node5.Attributes.Append(attribute2);
-                        node4.AppendChild(node5);
-                        node3.AppendChild(node4);
-                        newChild.AppendChild(node3);
-                        XmlNode node6 = this.document.CreateNode(XmlNodeType.Element, "PointCode", "");
+                        gridNode.Attributes.Append(attribute2);
+                        localNode.AppendChild(gridNode);
+                        coordsNode.AppendChild(localNode);
+                        newChild.AppendChild(coordsNode);
+                        XmlNode pointCodeNode = this.document.CreateNode(XmlNodeType.Element, "PointCode", "");
                         attribute2 = this.document.CreateAttribute("code");
-                        string str = row["code"].ToString();
-                        attribute2.Value = str;
-                        if (str != "")
+                        string codeText = row["code"].ToString();
+                        attribute2.Value = codeText;
+                        if (codeText != "")
                         {
-                            node6.Attributes.Append(attribute2);
+                            pointCodeNode.Attributes.Append(attribute2);
                         }
                         attribute2 = this.document.CreateAttribute("codeDesc");
-                        string str2 = row["codeDesc"].ToString();
-                        attribute2.Value = str2;
-                        if (str2 != "")
+                        string codeDescText = row["codeDesc"].ToString();
+                        attribute2.Value = codeDescText;
+                        if (codeDescText != "")
                         {
-                            node6.Attributes.Append(attribute2);
+                            pointCodeNode.Attributes.Append(attribute2);
                         }
                         attribute2 = this.document.CreateAttribute("codeGroup");
                         attribute2.Value = row["codeGroup"].ToString();
@@ -420,24 +420,24 @@ namespace PelsaTia
                         {
                             attribute2.Value = "Default";
                         }
-                        node6.Attributes.Append(attribute2);
-                        if (((str != "") || (str2 != "")) || (attribute2.Value != ""))
+                        pointCodeNode.Attributes.Append(attribute2);
+                        if (((codeText != "") || (codeDescText != "")) || (attribute2.Value != ""))
                         {
-                            newChild.AppendChild(node6);
+                            newChild.AppendChild(pointCodeNode);
                         }
-                        XmlNode node7 = this.document.CreateNode(XmlNodeType.Element, "OnboardImages", "");
-                        XmlNode node8 = this.document.CreateNode(XmlNodeType.Element, "DocFileRef", "");
+                        XmlNode onboardImagesNode = this.document.CreateNode(XmlNodeType.Element, "OnboardImages", "");
+                        XmlNode docFileRefNode = this.document.CreateNode(XmlNodeType.Element, "DocFileRef", "");
                         attribute2 = this.document.CreateAttribute("name");
-                        string str3 = row["OnBoardName"].ToString();
-                        attribute2.Value = str3;
-                        node8.Attributes.Append(attribute2);
+                        string imageName = row["OnBoardName"].ToString();
+                        attribute2.Value = imageName;
+                        docFileRefNode.Attributes.Append(attribute2);
                         attribute2 = this.document.CreateAttribute("location");
                         attribute2.Value = row["OnBoardLocation"].ToString();
-                        node8.Attributes.Append(attribute2);
-                        if (str3 != "")
+                        docFileRefNode.Attributes.Append(attribute2);
+                        if (imageName != "")
                         {
-                            node7.AppendChild(node8);
-                            newChild.AppendChild(node7);
+                            onboardImagesNode.AppendChild(docFileRefNode);
+                            newChild.AppendChild(onboardImagesNode);
                         }
                         this.HexaNode.AppendChild(newChild);
                     }
@@ -467,45 +467,45 @@ namespace PelsaTia
                     node = this.document.CreateAttribute("lineworkFlag");
                     node.Value = "";
                     newChild.Attributes.Append(node);
-                    XmlNode node3 = this.document.CreateNode(XmlNodeType.Element, "Coordinates", "");
+                    XmlNode coordsNode = this.document.CreateNode(XmlNodeType.Element, "Coordinates", "");
                     XmlAttribute attribute2 = this.document.CreateAttribute("originalCoordSysKind");
                     attribute2.Value = "Grid";
-                    node3.Attributes.Append(attribute2);
+                    coordsNode.Attributes.Append(attribute2);
                     attribute2 = this.document.CreateAttribute("originalGeodeticDatumKind");
                     attribute2.Value = "Local";
-                    node3.Attributes.Append(attribute2);
+                    coordsNode.Attributes.Append(attribute2);
                     attribute2 = this.document.CreateAttribute("originalHeightKind");
                     attribute2.Value = "orthometric";
-                    node3.Attributes.Append(attribute2);
-                    XmlNode node4 = this.document.CreateNode(XmlNodeType.Element, "Local", "");
-                    XmlNode node5 = this.document.CreateNode(XmlNodeType.Element, "Grid", "");
+                    coordsNode.Attributes.Append(attribute2);
+                    XmlNode localNode = this.document.CreateNode(XmlNodeType.Element, "Local", "");
+                    XmlNode gridNode = this.document.CreateNode(XmlNodeType.Element, "Grid", "");
                     attribute2 = this.document.CreateAttribute("e");
                     attribute2.Value = point.Coordinate_Local_Grid.e.ToString();
-                    node5.Attributes.Append(attribute2);
+                    gridNode.Attributes.Append(attribute2);
                     attribute2 = this.document.CreateAttribute("n");
                     attribute2.Value = point.Coordinate_Local_Grid.n.ToString();
-                    node5.Attributes.Append(attribute2);
+                    gridNode.Attributes.Append(attribute2);
                     attribute2 = this.document.CreateAttribute("hghthO");
                     attribute2.Value = point.Coordinate_Local_Grid.hghthO.ToString();
-                    node5.Attributes.Append(attribute2);
-                    node4.AppendChild(node5);
-                    node3.AppendChild(node4);
-                    newChild.AppendChild(node3);
-                    XmlNode node6 = this.document.CreateNode(XmlNodeType.Element, "PointCode", "");
+                    gridNode.Attributes.Append(attribute2);
+                    localNode.AppendChild(gridNode);
+                    coordsNode.AppendChild(localNode);
+                    newChild.AppendChild(coordsNode);
+                    XmlNode pointCodeNode = this.document.CreateNode(XmlNodeType.Element, "PointCode", "");
                     attribute2 = this.document.CreateAttribute("code");
                     attribute2.Value = point.PointCode;
-                    node6.Attributes.Append(attribute2);
+                    pointCodeNode.Attributes.Append(attribute2);
                     attribute2 = this.document.CreateAttribute("codeDesc");
                     attribute2.Value = point.PointCodeDesc;
-                    node6.Attributes.Append(attribute2);
+                    pointCodeNode.Attributes.Append(attribute2);
                     attribute2 = this.document.CreateAttribute("codeGroup");
                     attribute2.Value = point.PointCodeGroup;
                     if (attribute2.Value.Equals(""))
                     {
                         attribute2.Value = "Default";
                     }
-                    node6.Attributes.Append(attribute2);
-                    newChild.AppendChild(node6);
+                    pointCodeNode.Attributes.Append(attribute2);
+                    newChild.AppendChild(pointCodeNode);
                     this.HexaNode.AppendChild(newChild);
                 }
             }
@@ -549,45 +549,45 @@ namespace PelsaTia
                                 node = this.document.CreateAttribute("lineworkFlag");
                                 node.Value = "";
                                 newChild.Attributes.Append(node);
-                                XmlNode node3 = this.document.CreateNode(XmlNodeType.Element, "Coordinates", "");
+                                XmlNode coordsNode = this.document.CreateNode(XmlNodeType.Element, "Coordinates", "");
                                 XmlAttribute attribute2 = this.document.CreateAttribute("originalCoordSysKind");
                                 attribute2.Value = "Grid";
-                                node3.Attributes.Append(attribute2);
+                                coordsNode.Attributes.Append(attribute2);
                                 attribute2 = this.document.CreateAttribute("originalGeodeticDatumKind");
                                 attribute2.Value = "Local";
-                                node3.Attributes.Append(attribute2);
+                                coordsNode.Attributes.Append(attribute2);
                                 attribute2 = this.document.CreateAttribute("originalHeightKind");
                                 attribute2.Value = "orthometric";
-                                node3.Attributes.Append(attribute2);
-                                XmlNode node4 = this.document.CreateNode(XmlNodeType.Element, "Local", "");
-                                XmlNode node5 = this.document.CreateNode(XmlNodeType.Element, "Grid", "");
+                                coordsNode.Attributes.Append(attribute2);
+                                XmlNode localNode = this.document.CreateNode(XmlNodeType.Element, "Local", "");
+                                XmlNode gridNode = this.document.CreateNode(XmlNodeType.Element, "Grid", "");
                                 attribute2 = this.document.CreateAttribute("e");
                                 attribute2.Value = row["x"].ToString();
-                                node5.Attributes.Append(attribute2);
+                                gridNode.Attributes.Append(attribute2);
                                 attribute2 = this.document.CreateAttribute("n");
                                 attribute2.Value = row["y"].ToString();
-                                node5.Attributes.Append(attribute2);
+                                gridNode.Attributes.Append(attribute2);
                                 attribute2 = this.document.CreateAttribute("hghthO");
                                 attribute2.Value = row["Z"].ToString();
-                                node5.Attributes.Append(attribute2);
-                                node4.AppendChild(node5);
-                                node3.AppendChild(node4);
-                                newChild.AppendChild(node3);
-                                XmlNode node6 = this.document.CreateNode(XmlNodeType.Element, "PointCode", "");
+                                gridNode.Attributes.Append(attribute2);
+                                localNode.AppendChild(gridNode);
+                                coordsNode.AppendChild(localNode);
+                                newChild.AppendChild(coordsNode);
+                                XmlNode pointCodeNode = this.document.CreateNode(XmlNodeType.Element, "PointCode", "");
                                 attribute2 = this.document.CreateAttribute("code");
                                 attribute2.Value = row["code"].ToString();
-                                node6.Attributes.Append(attribute2);
+                                pointCodeNode.Attributes.Append(attribute2);
                                 attribute2 = this.document.CreateAttribute("codeDesc");
                                 attribute2.Value = row["codeDesc"].ToString();
-                                node6.Attributes.Append(attribute2);
+                                pointCodeNode.Attributes.Append(attribute2);
                                 attribute2 = this.document.CreateAttribute("codeGroup");
                                 attribute2.Value = row["codeGroup"].ToString();
                                 if (attribute2.Value.Equals(""))
                                 {
                                     attribute2.Value = "Default";
                                 }
-                                node6.Attributes.Append(attribute2);
-                                newChild.AppendChild(node6);
+                                pointCodeNode.Attributes.Append(attribute2);
+                                newChild.AppendChild(pointCodeNode);
                                 this.HexaNode.AppendChild(newChild);
                             }
                         }
@@ -601,25 +601,25 @@ namespace PelsaTia
             XmlNode newChild = null;
             if (dataSet != null)
             {
-                XmlNode node2 = this.document.CreateNode(XmlNodeType.Element, "PlanFeatures", "");
+                XmlNode planFeatures = this.document.CreateNode(XmlNodeType.Element, "PlanFeatures", "");
                 for (int i = 0; i < dataSet.Count; i++)
                 {
                     XmlAttribute node;
                     Application.DoEvents();
                     Cursor.Current = Cursors.WaitCursor;
-                    XmlNode node6 = null;
+                    XmlNode planFeature = null;
                     foreach (DataTable table in dataSet[i].Tables)
                     {
                         Alrinor.expHexml.Refresh();
                         Application.DoEvents();
                         Cursor.Current = Cursors.WaitCursor;
-                        node6 = this.document.CreateNode(XmlNodeType.Element, "PlanFeature", "");
+                        planFeature = this.document.CreateNode(XmlNodeType.Element, "PlanFeature", "");
                         node = this.document.CreateAttribute("name");
                         node.Value = table.TableName;
-                        node6.Attributes.Append(node);
-                        XmlNode node7 = this.document.CreateNode(XmlNodeType.Element, "CoordGeom", "");
-                        node6.AppendChild(node7);
-                        node2.AppendChild(node6);
+                        planFeature.Attributes.Append(node);
+                        XmlNode coordGeom = this.document.CreateNode(XmlNodeType.Element, "CoordGeom", "");
+                        planFeature.AppendChild(coordGeom);
+                        planFeatures.AppendChild(planFeature);
                         foreach (DataRow row in table.Rows)
                         {
                             Alrinor.expHexml.Refresh();
@@ -627,34 +627,34 @@ namespace PelsaTia
                             Cursor.Current = Cursors.WaitCursor;
                             if (row["typ"].Equals("Line"))
                             {
-                                XmlNode node8 = this.document.CreateNode(XmlNodeType.Element, "Line", "");
-                                XmlNode node9 = this.document.CreateNode(XmlNodeType.Element, "Start", "");
-                                XmlNode node10 = this.document.CreateNode(XmlNodeType.Element, "End", "");
-                                node9.InnerText = string.Format("{0} {1} {2}", row["start y"], row["start x"], row["start z"]);
-                                node10.InnerText = string.Format("{0} {1} {2}", row["end y"], row["end x"], row["end z"]);
-                                node8.AppendChild(node9);
-                                node8.AppendChild(node10);
-                                node7.AppendChild(node8);
+                                XmlNode lineElem = this.document.CreateNode(XmlNodeType.Element, "Line", "");
+                                XmlNode lineStart = this.document.CreateNode(XmlNodeType.Element, "Start", "");
+                                XmlNode lineEnd = this.document.CreateNode(XmlNodeType.Element, "End", "");
+                                lineStart.InnerText = string.Format("{0} {1} {2}", row["start y"], row["start x"], row["start z"]);
+                                lineEnd.InnerText = string.Format("{0} {1} {2}", row["end y"], row["end x"], row["end z"]);
+                                lineElem.AppendChild(lineStart);
+                                lineElem.AppendChild(lineEnd);
+                                coordGeom.AppendChild(lineElem);
                             }
                             else if (row["typ"].Equals("Curve"))
                             {
-                                XmlNode node13 = this.document.CreateNode(XmlNodeType.Element, "Curve", "");
-                                XmlNode node14 = this.document.CreateNode(XmlNodeType.Element, "Start", "");
-                                XmlNode node15 = this.document.CreateNode(XmlNodeType.Element, "End", "");
-                                XmlNode node16 = this.document.CreateNode(XmlNodeType.Element, "Center", "");
-                                node14.InnerText = string.Format("{0} {1} {2}", row["start y"], row["start x"], row["start z"]);
-                                node15.InnerText = string.Format("{0} {1} {2}", row["end y"], row["end x"], row["end z"]);
-                                node16.InnerText = string.Format("{0} {1}", row["center y"], row["center x"]);
-                                node13.AppendChild(node14);
-                                node13.AppendChild(node16);
-                                node13.AppendChild(node15);
+                                XmlNode curveElem = this.document.CreateNode(XmlNodeType.Element, "Curve", "");
+                                XmlNode curveStart = this.document.CreateNode(XmlNodeType.Element, "Start", "");
+                                XmlNode curveEnd = this.document.CreateNode(XmlNodeType.Element, "End", "");
+                                XmlNode curveCenter = this.document.CreateNode(XmlNodeType.Element, "Center", "");
+                                curveStart.InnerText = string.Format("{0} {1} {2}", row["start y"], row["start x"], row["start z"]);
+                                curveEnd.InnerText = string.Format("{0} {1} {2}", row["end y"], row["end x"], row["end z"]);
+                                curveCenter.InnerText = string.Format("{0} {1}", row["center y"], row["center x"]);
+                                curveElem.AppendChild(curveStart);
+                                curveElem.AppendChild(curveCenter);
+                                curveElem.AppendChild(curveEnd);
                                 node = this.document.CreateAttribute("rot");
                                 node.Value = row["rot"].ToString();
-                                node13.Attributes.Append(node);
+                                curveElem.Attributes.Append(node);
                                 node = this.document.CreateAttribute("radius");
                                 node.Value = row["radius"].ToString();
-                                node13.Attributes.Append(node);
-                                node7.AppendChild(node13);
+                                curveElem.Attributes.Append(node);
+                                coordGeom.AppendChild(curveElem);
                             }
                         }
                         if (Alrinor.expHexml != null)
@@ -670,14 +670,14 @@ namespace PelsaTia
                             }
                         }
                     }
-                    if (node6 != null)
+                    if (planFeature != null)
                     {
-                        node2.AppendChild(node6);
+                        planFeatures.AppendChild(planFeature);
                     }
                 }
                 if (dataSet.Count > 0)
                 {
-                    this.document["LandXML"].AppendChild(node2);
+                    this.document["LandXML"].AppendChild(planFeatures);
                 }
             }
             return newChild;
@@ -686,51 +686,51 @@ namespace PelsaTia
         public void AddRRStringLineLayers(List<string> mainLine, List<string> stringLines, bool corridor, bool alig)
         {
             XmlNodeList childNodes = this.document.DocumentElement.ChildNodes;
-            List<string> list = new List<string>();
-            bool flag = false;
+            List<string> layerAligs = new List<string>();
+            bool layersFound = false;
             XmlNode parentNode = null;
-            foreach (XmlNode node2 in childNodes)
+            foreach (XmlNode docChild in childNodes)
             {
                 Application.DoEvents();
                 Cursor.Current = Cursors.WaitCursor;
-                if (node2.Name.Equals("HexagonLandXML"))
+                if (docChild.Name.Equals("HexagonLandXML"))
                 {
-                    XmlNodeList list2 = node2.ChildNodes;
-                    for (int j = 0; j < list2.Count; j++)
+                    XmlNodeList hexChildren = docChild.ChildNodes;
+                    for (int j = 0; j < hexChildren.Count; j++)
                     {
-                        XmlNodeList list3 = node2.ChildNodes;
-                        for (int k = 0; k < list3.Count; k++)
+                        XmlNodeList innerChildren = docChild.ChildNodes;
+                        for (int k = 0; k < innerChildren.Count; k++)
                         {
-                            XmlNode node3 = list2.Item(k);
-                            if (node3 != null)
+                            XmlNode hexChild = hexChildren.Item(k);
+                            if (hexChild != null)
                             {
-                                if (node3.Name.Equals("Alignments"))
+                                if (hexChild.Name.Equals("Alignments"))
                                 {
-                                    parentNode = node3;
-                                    XmlNodeList list4 = node3.ChildNodes;
-                                    for (int m = 0; m < list4.Count; m++)
+                                    parentNode = hexChild;
+                                    XmlNodeList aligChildren = hexChild.ChildNodes;
+                                    for (int m = 0; m < aligChildren.Count; m++)
                                     {
-                                        if (list4.Item(m).Name.Equals("RRStringLineLayers"))
+                                        if (aligChildren.Item(m).Name.Equals("RRStringLineLayers"))
                                         {
-                                            flag = true;
+                                            layersFound = true;
                                             break;
                                         }
                                     }
                                 }
-                                if (flag)
+                                if (layersFound)
                                 {
                                     break;
                                 }
                             }
                         }
-                        if (flag)
+                        if (layersFound)
                         {
                             break;
                         }
                     }
                 }
             }
-            if (!flag)
+            if (!layersFound)
             {
                 XmlNode newChild = this.document.CreateNode(XmlNodeType.Element, "RRStringLineLayers", "");
                 if (parentNode != null)
@@ -738,73 +738,73 @@ namespace PelsaTia
                     parentNode.AppendChild(newChild);
                 }
             }
-            foreach (XmlNode node5 in childNodes)
+            foreach (XmlNode docNode in childNodes)
             {
                 Application.DoEvents();
                 Cursor.Current = Cursors.WaitCursor;
-                if (node5.Name.Equals("Alignments"))
+                if (docNode.Name.Equals("Alignments"))
                 {
-                    XmlNodeList list5 = node5.ChildNodes;
-                    for (int n = 0; n < list5.Count; n++)
+                    XmlNodeList aligList = docNode.ChildNodes;
+                    for (int n = 0; n < aligList.Count; n++)
                     {
-                        XmlNode node6 = list5.Item(n);
-                        if (node6.Name.Equals("Alignment"))
+                        XmlNode aligNode = aligList.Item(n);
+                        if (aligNode.Name.Equals("Alignment"))
                         {
                             Application.DoEvents();
                             Cursor.Current = Cursors.WaitCursor;
-                            string item = node6.Attributes["name"].Value.ToString();
+                            string item = aligNode.Attributes["name"].Value.ToString();
                             if (!mainLine.Contains(item) && !stringLines.Contains(item))
                             {
-                                bool flag2 = false;
-                                for (int num4 = 0; num4 < mainLine.Count; num4++)
+                                bool addAlig = false;
+                                for (int mainIdx = 0; mainIdx < mainLine.Count; mainIdx++)
                                 {
-                                    if (!mainLine[num4].Equals(item) && alig)
+                                    if (!mainLine[mainIdx].Equals(item) && alig)
                                     {
-                                        flag2 = true;
+                                        addAlig = true;
                                     }
                                 }
                                 if ((mainLine.Count == 0) && alig)
                                 {
-                                    flag2 = true;
+                                    addAlig = true;
                                 }
-                                if (!list.Contains(item) && flag2)
+                                if (!layerAligs.Contains(item) && addAlig)
                                 {
-                                    list.Add(item);
+                                    layerAligs.Add(item);
                                 }
                             }
                         }
                     }
                 }
-                else if (node5.Name.Equals("HexagonLandXML"))
+                else if (docNode.Name.Equals("HexagonLandXML"))
                 {
-                    XmlNodeList list6 = node5.ChildNodes;
-                    for (int num5 = 0; num5 < list6.Count; num5++)
+                    XmlNodeList hexNodes = docNode.ChildNodes;
+                    for (int hexIdx = 0; hexIdx < hexNodes.Count; hexIdx++)
                     {
-                        XmlNode node7 = list6.Item(num5);
-                        if (node7.Name.Equals("Alignments"))
+                        XmlNode hexNode = hexNodes.Item(hexIdx);
+                        if (hexNode.Name.Equals("Alignments"))
                         {
-                            XmlNodeList list7 = node7.ChildNodes;
-                            for (int num6 = 0; num6 < list7.Count; num6++)
+                            XmlNodeList aligItems = hexNode.ChildNodes;
+                            for (int aligIdx = 0; aligIdx < aligItems.Count; aligIdx++)
                             {
-                                XmlNode node8 = list7.Item(num6);
-                                if (node8.Name.Equals("RRStringLineLayers"))
+                                XmlNode layersNode = aligItems.Item(aligIdx);
+                                if (layersNode.Name.Equals("RRStringLineLayers"))
                                 {
-                                    for (int num7 = 0; num7 < list.Count; num7++)
+                                    for (int layerIdx = 0; layerIdx < layerAligs.Count; layerIdx++)
                                     {
-                                        XmlNode node9 = this.document.CreateNode(XmlNodeType.Element, "RRStringLineLayer", "");
+                                        XmlNode layerNode = this.document.CreateNode(XmlNodeType.Element, "RRStringLineLayer", "");
                                         XmlAttribute attribute = this.document.CreateAttribute("name");
-                                        attribute.Value = "AL" + num7 + " " + list[num7];
-                                        node9.Attributes.Append(attribute);
+                                        attribute.Value = "AL" + layerIdx + " " + layerAligs[layerIdx];
+                                        layerNode.Attributes.Append(attribute);
                                         attribute = this.document.CreateAttribute("inclStringlines");
-                                        attribute.Value = list[num7];
-                                        node9.Attributes.Append(attribute);
+                                        attribute.Value = layerAligs[layerIdx];
+                                        layerNode.Attributes.Append(attribute);
                                         attribute = this.document.CreateAttribute("centreLine");
-                                        attribute.Value = list[num7];
-                                        node9.Attributes.Append(attribute);
+                                        attribute.Value = layerAligs[layerIdx];
+                                        layerNode.Attributes.Append(attribute);
                                         attribute = this.document.CreateAttribute("sorted");
                                         attribute.Value = "false";
-                                        node9.Attributes.Append(attribute);
-                                        node8.AppendChild(node9);
+                                        layerNode.Attributes.Append(attribute);
+                                        layersNode.AppendChild(layerNode);
                                     }
                                 }
                             }
@@ -824,20 +824,20 @@ namespace PelsaTia
                     XmlNode newChild = this.document.CreateNode(XmlNodeType.Element, "RRStringLineLayers", "");
                     for (int i = 0; i < DataSetCorridors.Count; i++)
                     {
-                        DataSet set2 = DataSetCorridors[i];
-                        XmlNode node2 = this.document.CreateNode(XmlNodeType.Element, "RRStringLineLayer", "");
+                        DataSet corridorSet = DataSetCorridors[i];
+                        XmlNode layerNode = this.document.CreateNode(XmlNodeType.Element, "RRStringLineLayer", "");
                         XmlAttribute node = this.document.CreateAttribute("name");
-                        node.Value = set2.DataSetName;
+                        node.Value = corridorSet.DataSetName;
                         node.Value = "BL" + i + " " + node.Value;
-                        node2.Attributes.Append(node);
+                        layerNode.Attributes.Append(node);
                         node = this.document.CreateAttribute("inclStringlines");
                         node.Value = "";
-                        string str = "";
-                        for (int num2 = 0; num2 < dataSetAligs.Count; num2++)
+                        string inclLines = "";
+                        for (int aligIdx = 0; aligIdx < dataSetAligs.Count; aligIdx++)
                         {
-                            if (dataSetAligs[num2].DataSetName.Equals("StringLines"))
+                            if (dataSetAligs[aligIdx].DataSetName.Equals("StringLines"))
                             {
-                                set = dataSetAligs[num2];
+                                set = dataSetAligs[aligIdx];
                                 break;
                             }
                         }
@@ -847,38 +847,38 @@ namespace PelsaTia
                             {
                                 Application.DoEvents();
                                 Cursor.Current = Cursors.WaitCursor;
-                                if ((table.Rows.Count > 0) && table.TableName.Contains(set2.DataSetName))
+                                if ((table.Rows.Count > 0) && table.TableName.Contains(corridorSet.DataSetName))
                                 {
-                                    string str2 = table.Rows[0]["name"].ToString();
+                                    string stringLine = table.Rows[0]["name"].ToString();
                                     if (Convert.ToDouble(table.Rows[0]["Length"].ToString()) > 0.0)
                                     {
-                                        str = str + str2 + ",";
+                                        inclLines = inclLines + stringLine + ",";
                                     }
                                 }
                             }
-                            node.Value = str.TrimEnd(new char[] { ',' });
-                            node2.Attributes.Append(node);
+                            node.Value = inclLines.TrimEnd(new char[] { ',' });
+                            layerNode.Attributes.Append(node);
                             node = this.document.CreateAttribute("centreLine");
-                            DataTable table2 = set2.Tables[0];
-                            string str3 = "";
+                            DataTable corridorTable = corridorSet.Tables[0];
+                            string centreAlig = "";
                             try
                             {
-                                str3 = table2.Rows[0]["aligRefs"].ToString();
+                                centreAlig = corridorTable.Rows[0]["aligRefs"].ToString();
                             }
                             catch (Exception)
                             {
                             }
-                            int index = str3.IndexOf("=");
+                            int index = centreAlig.IndexOf("=");
                             if (index > 0)
                             {
-                                str3 = str3.Substring(0, index);
+                                centreAlig = centreAlig.Substring(0, index);
                             }
-                            node.Value = str3;
-                            node2.Attributes.Append(node);
+                            node.Value = centreAlig;
+                            layerNode.Attributes.Append(node);
                             node = this.document.CreateAttribute("sorted");
                             node.Value = "false";
-                            node2.Attributes.Append(node);
-                            newChild.AppendChild(node2);
+                            layerNode.Attributes.Append(node);
+                            newChild.AppendChild(layerNode);
                         }
                     }
                     if (((this.m_Alignments != null) && (DataSetCorridors.Count > 0)) && (set != null))
@@ -903,10 +903,10 @@ namespace PelsaTia
                     XmlAttribute node;
                     Application.DoEvents();
                     Cursor.Current = Cursors.WaitCursor;
-                    XmlNode node4 = this.document.CreateNode(XmlNodeType.Element, "Roadway", "");
+                    XmlNode roadway = this.document.CreateNode(XmlNodeType.Element, "Roadway", "");
                     node = this.document.CreateAttribute("name");
                     node.Value = dataSet[i].DataSetName;
-                    node4.Attributes.Append(node);
+                    roadway.Attributes.Append(node);
                     foreach (DataTable table in dataSet[i].Tables)
                     {
                         Application.DoEvents();
@@ -917,21 +917,21 @@ namespace PelsaTia
                         }
                         node = this.document.CreateAttribute("alignmentRefs");
                         node.Value = table.Rows[0]["aligRefs"].ToString();
-                        node4.Attributes.Append(node);
+                        roadway.Attributes.Append(node);
                         node = this.document.CreateAttribute("surfaceRefs");
                         node.Value = table.Rows[0]["surfRefs"].ToString();
-                        node4.Attributes.Append(node);
+                        roadway.Attributes.Append(node);
                         node = this.document.CreateAttribute("staStart");
                         node.Value = table.Rows[0]["staStart"].ToString();
-                        node4.Attributes.Append(node);
+                        roadway.Attributes.Append(node);
                         node = this.document.CreateAttribute("staEnd");
                         node.Value = table.Rows[0]["staEnd"].ToString();
-                        node4.Attributes.Append(node);
+                        roadway.Attributes.Append(node);
                         break;
                     }
                     if (dataSet[i].Tables.Count > 0)
                     {
-                        newChild.AppendChild(node4);
+                        newChild.AppendChild(roadway);
                     }
                 }
                 if (dataSet.Count > 0)
@@ -949,63 +949,63 @@ namespace PelsaTia
                 XmlAttribute node;
                 Application.DoEvents();
                 Cursor.Current = Cursors.WaitCursor;
-                XmlNode node3 = this.document.CreateNode(XmlNodeType.Element, "Parcels", "");
+                XmlNode parcels = this.document.CreateNode(XmlNodeType.Element, "Parcels", "");
                 node = this.document.CreateAttribute("name");
                 node.Value = dataSet[i].DataSetName;
-                node3.Attributes.Append(node);
+                parcels.Attributes.Append(node);
                 foreach (DataTable table in dataSet[i].Tables)
                 {
                     Application.DoEvents();
                     Cursor.Current = Cursors.WaitCursor;
-                    XmlNode node6 = this.document.CreateNode(XmlNodeType.Element, "Parcel", "");
+                    XmlNode parcel = this.document.CreateNode(XmlNodeType.Element, "Parcel", "");
                     node = this.document.CreateAttribute("name");
                     node.Value = table.TableName;
-                    node6.Attributes.Append(node);
+                    parcel.Attributes.Append(node);
                     node = this.document.CreateAttribute("area");
                     node.Value = table.Rows[0]["area"].ToString();
-                    node6.Attributes.Append(node);
-                    XmlNode node7 = this.document.CreateNode(XmlNodeType.Element, "CoordGeom", "");
-                    node6.AppendChild(node7);
+                    parcel.Attributes.Append(node);
+                    XmlNode coordGeom = this.document.CreateNode(XmlNodeType.Element, "CoordGeom", "");
+                    parcel.AppendChild(coordGeom);
                     foreach (DataRow row in table.Rows)
                     {
                         Application.DoEvents();
                         Cursor.Current = Cursors.WaitCursor;
                         if (row["type"].ToString().Equals("line"))
                         {
-                            XmlNode node8 = this.document.CreateNode(XmlNodeType.Element, "Line", "");
-                            XmlNode node9 = this.document.CreateNode(XmlNodeType.Element, "Start", "");
-                            XmlNode node10 = this.document.CreateNode(XmlNodeType.Element, "End", "");
-                            node9.InnerText = string.Format("{0} {1} {2}", row["sY"], row["sX"], row["sZ"]);
-                            node10.InnerText = string.Format("{0} {1} {2}", row["eY"], row["eX"], row["eZ"]);
-                            node8.AppendChild(node9);
-                            node8.AppendChild(node10);
-                            node7.AppendChild(node8);
+                            XmlNode lineElem = this.document.CreateNode(XmlNodeType.Element, "Line", "");
+                            XmlNode lineStart = this.document.CreateNode(XmlNodeType.Element, "Start", "");
+                            XmlNode lineEnd = this.document.CreateNode(XmlNodeType.Element, "End", "");
+                            lineStart.InnerText = string.Format("{0} {1} {2}", row["sY"], row["sX"], row["sZ"]);
+                            lineEnd.InnerText = string.Format("{0} {1} {2}", row["eY"], row["eX"], row["eZ"]);
+                            lineElem.AppendChild(lineStart);
+                            lineElem.AppendChild(lineEnd);
+                            coordGeom.AppendChild(lineElem);
                         }
                         else if (row["type"].ToString().Equals("curve"))
                         {
-                            XmlNode node13 = this.document.CreateNode(XmlNodeType.Element, "Curve", "");
-                            XmlNode node14 = this.document.CreateNode(XmlNodeType.Element, "Start", "");
-                            XmlNode node15 = this.document.CreateNode(XmlNodeType.Element, "End", "");
-                            XmlNode node16 = this.document.CreateNode(XmlNodeType.Element, "Center", "");
-                            node14.InnerText = string.Format("{0} {1} {2}", row["sY"], row["sX"], row["sZ"]);
-                            node15.InnerText = string.Format("{0} {1} {2}", row["eY"], row["eX"], row["eZ"]);
-                            node16.InnerText = string.Format("{0} {1}", row["cY"], row["cX"]);
-                            node13.AppendChild(node14);
-                            node13.AppendChild(node16);
-                            node13.AppendChild(node15);
+                            XmlNode curveElem = this.document.CreateNode(XmlNodeType.Element, "Curve", "");
+                            XmlNode curveStart = this.document.CreateNode(XmlNodeType.Element, "Start", "");
+                            XmlNode curveEnd = this.document.CreateNode(XmlNodeType.Element, "End", "");
+                            XmlNode curveCenter = this.document.CreateNode(XmlNodeType.Element, "Center", "");
+                            curveStart.InnerText = string.Format("{0} {1} {2}", row["sY"], row["sX"], row["sZ"]);
+                            curveEnd.InnerText = string.Format("{0} {1} {2}", row["eY"], row["eX"], row["eZ"]);
+                            curveCenter.InnerText = string.Format("{0} {1}", row["cY"], row["cX"]);
+                            curveElem.AppendChild(curveStart);
+                            curveElem.AppendChild(curveCenter);
+                            curveElem.AppendChild(curveEnd);
                             node = this.document.CreateAttribute("rot");
                             node.Value = row["rot"].ToString();
-                            node13.Attributes.Append(node);
+                            curveElem.Attributes.Append(node);
                             node = this.document.CreateAttribute("length");
                             node.Value = row["length"].ToString();
-                            node13.Attributes.Append(node);
+                            curveElem.Attributes.Append(node);
                             node = this.document.CreateAttribute("radius");
                             node.Value = row["radius"].ToString();
-                            node13.Attributes.Append(node);
-                            node7.AppendChild(node13);
+                            curveElem.Attributes.Append(node);
+                            coordGeom.AppendChild(curveElem);
                         }
                     }
-                    node3.AppendChild(node6);
+                    parcels.AppendChild(parcel);
                     if (Alrinor.expHexml != null)
                     {
                         if (Alrinor.expHexml.toolStripProgressBar1 != null)
@@ -1021,7 +1021,7 @@ namespace PelsaTia
                 }
                 if (dataSet[i].Tables.Count > 0)
                 {
-                    this.document["LandXML"].AppendChild(node3);
+                    this.document["LandXML"].AppendChild(parcels);
                 }
             }
             return newChild;
@@ -1040,45 +1040,45 @@ namespace PelsaTia
                     XmlAttribute attribute = this.document.CreateAttribute("name");
                     attribute.Value = table.TableName;
                     node.Attributes.Append(attribute);
-                    XmlNode node2 = this.document.CreateNode(XmlNodeType.Element, "AreaCode", "");
+                    XmlNode areaCode = this.document.CreateNode(XmlNodeType.Element, "AreaCode", "");
                     attribute = this.document.CreateAttribute("CodeGroup");
                     attribute.Value = "";
-                    node2.Attributes.Append(attribute);
+                    areaCode.Attributes.Append(attribute);
                     attribute = this.document.CreateAttribute("color");
                     attribute.Value = "";
-                    node2.Attributes.Append(attribute);
+                    areaCode.Attributes.Append(attribute);
                     attribute = this.document.CreateAttribute("codeDesc");
                     attribute.Value = "";
-                    node2.Attributes.Append(attribute);
+                    areaCode.Attributes.Append(attribute);
                     attribute = this.document.CreateAttribute("code");
                     attribute.Value = "";
-                    node2.Attributes.Append(attribute);
+                    areaCode.Attributes.Append(attribute);
                     attribute = this.document.CreateAttribute("style");
                     attribute.Value = "";
-                    node2.Attributes.Append(attribute);
-                    node.AppendChild(node2);
-                    XmlNode node3 = this.document.CreateNode(XmlNodeType.Element, "OnboardImages", "");
+                    areaCode.Attributes.Append(attribute);
+                    node.AppendChild(areaCode);
+                    XmlNode onboardImages = this.document.CreateNode(XmlNodeType.Element, "OnboardImages", "");
                     for (int i = 1; i <= 3; i++)
                     {
-                        XmlNode node4 = this.document.CreateNode(XmlNodeType.Element, "DocFileRef", "");
+                        XmlNode docFileRef = this.document.CreateNode(XmlNodeType.Element, "DocFileRef", "");
                         attribute = this.document.CreateAttribute("name");
                         attribute.Value = "anySimpleType";
-                        node4.Attributes.Append(attribute);
+                        docFileRef.Attributes.Append(attribute);
                         attribute = this.document.CreateAttribute("location");
                         attribute.Value = "http.//uri" + i;
-                        node4.Attributes.Append(attribute);
+                        docFileRef.Attributes.Append(attribute);
                         attribute = this.document.CreateAttribute("fileType");
                         attribute.Value = "fileType" + i;
-                        node4.Attributes.Append(attribute);
+                        docFileRef.Attributes.Append(attribute);
                         attribute = this.document.CreateAttribute("fileFormat");
                         attribute.Value = "fileFormat" + i;
-                        node4.Attributes.Append(attribute);
+                        docFileRef.Attributes.Append(attribute);
                         attribute = this.document.CreateAttribute("xmlns");
                         attribute.Value = "http://www.landxml.org/schema/LandXML-1.2";
-                        node4.Attributes.Append(attribute);
-                        node3.AppendChild(node4);
+                        docFileRef.Attributes.Append(attribute);
+                        onboardImages.AppendChild(docFileRef);
                     }
-                    node.AppendChild(node3);
+                    node.AppendChild(onboardImages);
                     this.HexaNode.AppendChild(node);
                 }
             }
@@ -1089,7 +1089,7 @@ namespace PelsaTia
         {
             bool flag = false;
             XmlNode newChild = this.document.CreateNode(XmlNodeType.Element, "Surfaces", "");
-            bool flag2 = true;
+            bool noSurfaces = true;
             for (int i = 0; i < dataSet.Count; i++)
             {
                 Alrinor.expHexml.Refresh();
@@ -1098,21 +1098,21 @@ namespace PelsaTia
                 DataSet set = dataSet[i];
                 XmlAttribute node = this.document.CreateAttribute("name");
                 XmlNodeList childNodes = this.document.DocumentElement.ChildNodes;
-                XmlNode node2 = this.document.CreateNode(XmlNodeType.Element, "Surface", "");
+                XmlNode surface = this.document.CreateNode(XmlNodeType.Element, "Surface", "");
                 node.Value = set.DataSetName;
                 node.Value = node.Value.Replace(" ", "_");
-                node2.Attributes.Append(node);
+                surface.Attributes.Append(node);
                 node = this.document.CreateAttribute("desc");
                 node.Value = "";
-                node2.Attributes.Append(node);
-                XmlNode node3 = this.document.CreateNode(XmlNodeType.Element, "SourceData", "");
-                XmlNode node4 = this.document.CreateNode(XmlNodeType.Element, "Boundaries", "");
-                XmlNode node5 = this.document.CreateNode(XmlNodeType.Element, "Breaklines", "");
-                XmlNode node6 = this.document.CreateNode(XmlNodeType.Element, "Definition", "");
+                surface.Attributes.Append(node);
+                XmlNode sourceData = this.document.CreateNode(XmlNodeType.Element, "SourceData", "");
+                XmlNode boundaries = this.document.CreateNode(XmlNodeType.Element, "Boundaries", "");
+                XmlNode breaklines = this.document.CreateNode(XmlNodeType.Element, "Breaklines", "");
+                XmlNode definition = this.document.CreateNode(XmlNodeType.Element, "Definition", "");
                 node = this.document.CreateAttribute("surfType");
                 node.Value = "TIN";
-                node6.Attributes.Append(node);
-                XmlNode node7 = this.document.CreateNode(XmlNodeType.Element, "Pnts", "");
+                definition.Attributes.Append(node);
+                XmlNode pnts = this.document.CreateNode(XmlNodeType.Element, "Pnts", "");
                 IEnumerator enumerator = set.Tables.GetEnumerator();
                 enumerator.MoveNext();
                 DataTable current = (DataTable)enumerator.Current;
@@ -1122,13 +1122,13 @@ namespace PelsaTia
                     {
                         Application.DoEvents();
                         Cursor.Current = Cursors.WaitCursor;
-                        XmlNode node8 = this.document.CreateNode(XmlNodeType.Element, "P", "");
+                        XmlNode pnt = this.document.CreateNode(XmlNodeType.Element, "P", "");
                         node = this.document.CreateAttribute("id");
                         node.Value = row["id"].ToString();
-                        node8.Attributes.Append(node);
-                        string str = string.Format("{0} {1} {2}", row["y"], row["x"], row["z"]).Replace(",", ".");
-                        node8.InnerText = str;
-                        node7.AppendChild(node8);
+                        pnt.Attributes.Append(node);
+                        string pointCoords = string.Format("{0} {1} {2}", row["y"], row["x"], row["z"]).Replace(",", ".");
+                        pnt.InnerText = pointCoords;
+                        pnts.AppendChild(pnt);
                     }
                 }
                 catch (OutOfMemoryException)
@@ -1149,22 +1149,22 @@ namespace PelsaTia
                 flag = false;
                 if (current.Rows.Count > 0)
                 {
-                    node6.AppendChild(node7);
+                    definition.AppendChild(pnts);
                 }
                 GC.Collect();
-                XmlNode node9 = this.document.CreateNode(XmlNodeType.Element, "Faces", "");
+                XmlNode faces = this.document.CreateNode(XmlNodeType.Element, "Faces", "");
                 enumerator.MoveNext();
-                DataTable table2 = (DataTable)enumerator.Current;
+                DataTable faceTable = (DataTable)enumerator.Current;
                 try
                 {
-                    foreach (DataRow row2 in table2.Rows)
+                    foreach (DataRow faceRow in faceTable.Rows)
                     {
                         Application.DoEvents();
                         Cursor.Current = Cursors.WaitCursor;
-                        XmlNode node10 = this.document.CreateNode(XmlNodeType.Element, "F", "");
-                        string str2 = string.Format("{0} {1} {2}", row2["f1"], row2["f2"], row2["f3"]);
-                        node10.InnerText = str2;
-                        node9.AppendChild(node10);
+                        XmlNode face = this.document.CreateNode(XmlNodeType.Element, "F", "");
+                        string faceVerts = string.Format("{0} {1} {2}", faceRow["f1"], faceRow["f2"], faceRow["f3"]);
+                        face.InnerText = faceVerts;
+                        faces.AppendChild(face);
                     }
                 }
                 catch (OutOfMemoryException)
@@ -1175,55 +1175,55 @@ namespace PelsaTia
                     }
                     flag = true;
                 }
-                catch (Exception exception2)
+                catch (Exception facesEx)
                 {
                     if (!flag)
                     {
-                        MessageBox.Show(exception2.Message + " " + exception2.Source + " " + exception2.StackTrace, "PelsaTia Link", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(facesEx.Message + " " + facesEx.Source + " " + facesEx.StackTrace, "PelsaTia Link", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
                 }
                 flag = false;
-                if (table2.Rows.Count > 0)
+                if (faceTable.Rows.Count > 0)
                 {
-                    node6.AppendChild(node9);
+                    definition.AppendChild(faces);
                 }
                 GC.Collect();
                 enumerator.MoveNext();
-                DataTable table3 = (DataTable)enumerator.Current;
-                string str3 = "";
-                int num2 = 1;
-                string str4 = null;
-                bool flag3 = false;
+                DataTable breaklineTable = (DataTable)enumerator.Current;
+                string breakPnts = "";
+                int lineNr = 1;
+                string lineDesc = null;
+                bool hasBreaklines = false;
                 try
                 {
-                    foreach (DataRow row3 in table3.Rows)
+                    foreach (DataRow breaklineRow in breaklineTable.Rows)
                     {
                         Application.DoEvents();
                         Cursor.Current = Cursors.WaitCursor;
-                        if (Convert.ToInt32(row3["Nr"]) == num2)
+                        if (Convert.ToInt32(breaklineRow["Nr"]) == lineNr)
                         {
-                            flag3 = true;
-                            str3 = str3 + row3["y"] + " " + row3["x"] + " " + row3["z"] + " ";
-                            str3 = str3.Replace(",", ".");
-                            str4 = row3["Nr"].ToString();
+                            hasBreaklines = true;
+                            breakPnts = breakPnts + breaklineRow["y"] + " " + breaklineRow["x"] + " " + breaklineRow["z"] + " ";
+                            breakPnts = breakPnts.Replace(",", ".");
+                            lineDesc = breaklineRow["Nr"].ToString();
                         }
                         else
                         {
-                            num2 = Convert.ToInt32(row3["Nr"]);
-                            XmlNode node11 = this.document.CreateNode(XmlNodeType.Element, "PntList3D", "");
-                            node11.InnerText = str3;
-                            XmlNode node12 = this.document.CreateNode(XmlNodeType.Element, "Breakline", "");
+                            lineNr = Convert.ToInt32(breaklineRow["Nr"]);
+                            XmlNode pntList = this.document.CreateNode(XmlNodeType.Element, "PntList3D", "");
+                            pntList.InnerText = breakPnts;
+                            XmlNode breakline = this.document.CreateNode(XmlNodeType.Element, "Breakline", "");
                             node = this.document.CreateAttribute("brkType");
                             node.Value = "standard";
-                            node12.Attributes.Append(node);
+                            breakline.Attributes.Append(node);
                             node = this.document.CreateAttribute("desc");
-                            node.Value = str4;
-                            node12.Attributes.Append(node);
-                            node12.AppendChild(node11);
-                            node5.AppendChild(node12);
-                            str3 = "";
-                            str3 = str3 + row3["y"] + " " + row3["x"] + " " + row3["z"] + " ";
-                            str3 = str3.Replace(",", ".");
+                            node.Value = lineDesc;
+                            breakline.Attributes.Append(node);
+                            breakline.AppendChild(pntList);
+                            breaklines.AppendChild(breakline);
+                            breakPnts = "";
+                            breakPnts = breakPnts + breaklineRow["y"] + " " + breaklineRow["x"] + " " + breaklineRow["z"] + " ";
+                            breakPnts = breakPnts.Replace(",", ".");
                         }
                     }
                 }
@@ -1235,64 +1235,64 @@ namespace PelsaTia
                     }
                     flag = true;
                 }
-                catch (Exception exception3)
+                catch (Exception breaklinesEx)
                 {
                     if (!flag)
                     {
-                        MessageBox.Show(exception3.Message + " " + exception3.Source + " " + exception3.StackTrace, "PelsaTia Link", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(breaklinesEx.Message + " " + breaklinesEx.Source + " " + breaklinesEx.StackTrace, "PelsaTia Link", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
                 }
                 flag = false;
-                if (str3.Length != 0)
+                if (breakPnts.Length != 0)
                 {
-                    XmlNode node13 = this.document.CreateNode(XmlNodeType.Element, "PntList3D", "");
-                    node13.InnerText = str3;
-                    XmlNode node14 = this.document.CreateNode(XmlNodeType.Element, "Breakline", "");
+                    XmlNode lastPntList = this.document.CreateNode(XmlNodeType.Element, "PntList3D", "");
+                    lastPntList.InnerText = breakPnts;
+                    XmlNode lastBreakline = this.document.CreateNode(XmlNodeType.Element, "Breakline", "");
                     node = this.document.CreateAttribute("brkType");
                     node.Value = "standard";
-                    node14.Attributes.Append(node);
+                    lastBreakline.Attributes.Append(node);
                     node = this.document.CreateAttribute("desc");
-                    node.Value = str4;
-                    node14.Attributes.Append(node);
-                    node14.AppendChild(node13);
-                    node5.AppendChild(node14);
+                    node.Value = lineDesc;
+                    lastBreakline.Attributes.Append(node);
+                    lastBreakline.AppendChild(lastPntList);
+                    breaklines.AppendChild(lastBreakline);
                 }
                 enumerator.MoveNext();
-                DataTable table4 = (DataTable)enumerator.Current;
-                string str5 = "";
-                string str6 = "";
-                int num4 = 1;
-                bool flag4 = false;
+                DataTable boundaryTable = (DataTable)enumerator.Current;
+                string boundPnts = "";
+                string boundaryType = "";
+                int boundaryNr = 1;
+                bool hasBoundaries = false;
                 GC.Collect();
                 try
                 {
-                    foreach (DataRow row4 in table4.Rows)
+                    foreach (DataRow boundaryRow in boundaryTable.Rows)
                     {
-                        if (Convert.ToInt32(row4["Nr"]) == num4)
+                        if (Convert.ToInt32(boundaryRow["Nr"]) == boundaryNr)
                         {
-                            flag4 = true;
-                            str5 = str5 + row4["y"] + " " + row4["x"] + " " + row4["z"] + " ";
-                            str5 = str5.Replace(",", ".");
+                            hasBoundaries = true;
+                            boundPnts = boundPnts + boundaryRow["y"] + " " + boundaryRow["x"] + " " + boundaryRow["z"] + " ";
+                            boundPnts = boundPnts.Replace(",", ".");
                         }
                         else
                         {
-                            num4++;
-                            XmlNode node15 = this.document.CreateNode(XmlNodeType.Element, "PntList3D", "");
-                            node15.InnerText = str5;
-                            XmlNode node16 = this.document.CreateNode(XmlNodeType.Element, "Boundary", "");
+                            boundaryNr++;
+                            XmlNode boundPntList = this.document.CreateNode(XmlNodeType.Element, "PntList3D", "");
+                            boundPntList.InnerText = boundPnts;
+                            XmlNode boundary = this.document.CreateNode(XmlNodeType.Element, "Boundary", "");
                             node = this.document.CreateAttribute("bndType");
-                            node.Value = str6;
-                            node16.Attributes.Append(node);
+                            node.Value = boundaryType;
+                            boundary.Attributes.Append(node);
                             node = this.document.CreateAttribute("edgeTrim");
                             node.Value = "false";
-                            node16.Attributes.Append(node);
-                            node16.AppendChild(node15);
-                            node4.AppendChild(node16);
-                            str5 = "";
-                            str5 = str5 + row4["y"] + " " + row4["x"] + " " + row4["z"] + " ";
-                            str5 = str5.Replace(",", ".");
+                            boundary.Attributes.Append(node);
+                            boundary.AppendChild(boundPntList);
+                            boundaries.AppendChild(boundary);
+                            boundPnts = "";
+                            boundPnts = boundPnts + boundaryRow["y"] + " " + boundaryRow["x"] + " " + boundaryRow["z"] + " ";
+                            boundPnts = boundPnts.Replace(",", ".");
                         }
-                        str6 = row4["Typ"].ToString();
+                        boundaryType = boundaryRow["Typ"].ToString();
                     }
                 }
                 catch (OutOfMemoryException)
@@ -1303,44 +1303,44 @@ namespace PelsaTia
                     }
                     flag = true;
                 }
-                catch (Exception exception4)
+                catch (Exception boundariesEx)
                 {
                     if (!flag)
                     {
-                        MessageBox.Show(exception4.Message + " " + exception4.Source + " " + exception4.StackTrace, "VELROVEL_LandXML.dll LandXmlWriter.AddSurface()", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(boundariesEx.Message + " " + boundariesEx.Source + " " + boundariesEx.StackTrace, "VELROVEL_LandXML.dll LandXmlWriter.AddSurface()", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
                 }
-                if (str5.Length != 0)
+                if (boundPnts.Length != 0)
                 {
-                    XmlNode node17 = this.document.CreateNode(XmlNodeType.Element, "PntList3D", "");
-                    node17.InnerText = str5;
-                    XmlNode node18 = this.document.CreateNode(XmlNodeType.Element, "Boundary", "");
+                    XmlNode lastBoundPnts = this.document.CreateNode(XmlNodeType.Element, "PntList3D", "");
+                    lastBoundPnts.InnerText = boundPnts;
+                    XmlNode lastBoundary = this.document.CreateNode(XmlNodeType.Element, "Boundary", "");
                     node = this.document.CreateAttribute("bndType");
-                    node.Value = str6;
-                    node18.Attributes.Append(node);
+                    node.Value = boundaryType;
+                    lastBoundary.Attributes.Append(node);
                     node = this.document.CreateAttribute("edgeTrim");
                     node.Value = "false";
-                    node18.Attributes.Append(node);
-                    node18.AppendChild(node17);
-                    node4.AppendChild(node18);
+                    lastBoundary.Attributes.Append(node);
+                    lastBoundary.AppendChild(lastBoundPnts);
+                    boundaries.AppendChild(lastBoundary);
                 }
-                if (flag4)
+                if (hasBoundaries)
                 {
-                    node3.AppendChild(node4);
+                    sourceData.AppendChild(boundaries);
                 }
-                if (flag3)
+                if (hasBreaklines)
                 {
-                    node3.AppendChild(node5);
+                    sourceData.AppendChild(breaklines);
                 }
-                if (flag4 || flag3)
+                if (hasBoundaries || hasBreaklines)
                 {
-                    node2.AppendChild(node3);
+                    surface.AppendChild(sourceData);
                 }
-                if ((current.Rows.Count > 0) && (table2.Rows.Count > 0))
+                if ((current.Rows.Count > 0) && (faceTable.Rows.Count > 0))
                 {
-                    flag2 = false;
-                    node2.AppendChild(node6);
-                    newChild.AppendChild(node2);
+                    noSurfaces = false;
+                    surface.AppendChild(definition);
+                    newChild.AppendChild(surface);
                 }
                 if (Alrinor.expHexml != null)
                 {
@@ -1354,7 +1354,7 @@ namespace PelsaTia
                     }
                 }
             }
-            if ((dataSet.Count > 0) && !flag2)
+            if ((dataSet.Count > 0) && !noSurfaces)
             {
                 this.document["LandXML"].AppendChild(newChild);
             }
@@ -1362,26 +1362,26 @@ namespace PelsaTia
 
         public bool Write()
         {
-            bool flag = false;
-            bool flag2 = false;
+            bool saved = false;
+            bool outOfMemory = false;
             try
             {
                 this.document.Save(this.fileName);
-                flag = true;
+                saved = true;
             }
             catch (OutOfMemoryException)
             {
                 MessageBox.Show("No Memory", "DraroLia2013.dll", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                flag2 = true;
+                outOfMemory = true;
             }
             catch (Exception exception)
             {
-                if (!flag2)
+                if (!outOfMemory)
                 {
                     MessageBox.Show(exception.Message + " " + exception.Source + " " + exception.StackTrace, "DraroLia2013.dll", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
-            return flag;
+            return saved;
         }
 
         public void FreeMem()
@@ -1414,72 +1414,72 @@ namespace PelsaTia
                         Cursor.Current = Cursors.WaitCursor;
                         if (node.Name.Equals("Alignments"))
                         {
-                            foreach (XmlNode node2 in node.ChildNodes)
+                            foreach (XmlNode aligChild in node.ChildNodes)
                             {
-                                XmlNode node3;
+                                XmlNode alignment;
                                 Application.DoEvents();
                                 Cursor.Current = Cursors.WaitCursor;
-                                if (node2.Name.Equals("Alignment"))
+                                if (aligChild.Name.Equals("Alignment"))
                                 {
-                                    node3 = node2;
-                                    string str = node2.Attributes["name"].Value.ToString();
+                                    alignment = aligChild;
+                                    string aligName = aligChild.Attributes["name"].Value.ToString();
                                     foreach (DataTable table in set.Tables)
                                     {
                                         Application.DoEvents();
                                         Cursor.Current = Cursors.WaitCursor;
                                         if (table.TableName.StartsWith("CrossSect"))
                                         {
-                                            string str2 = table.TableName.Replace("CrossSect ", "");
-                                            if (str2.Length >= 0x10)
+                                            string sectName = table.TableName.Replace("CrossSect ", "");
+                                            if (sectName.Length >= 0x10)
                                             {
-                                                str2 = str2.Substring(0, 0x10);
+                                                sectName = sectName.Substring(0, 0x10);
                                             }
-                                            if (str.Equals(str2) && !stringLines.Contains(str2))
+                                            if (aligName.Equals(sectName) && !stringLines.Contains(sectName))
                                             {
                                                 XmlAttribute attribute;
-                                                XmlNode node5;
-                                                XmlNode node6;
-                                                XmlNode newChild = this.document.CreateNode(XmlNodeType.Element, "CrossSects", "");
+                                                XmlNode crossSectSurf;
+                                                XmlNode pntList2D;
+                                                XmlNode crossSects = this.document.CreateNode(XmlNodeType.Element, "CrossSects", "");
                                                 for (int j = 0; j < table.Rows.Count; j++)
                                                 {
                                                     Application.DoEvents();
                                                     Cursor.Current = Cursors.WaitCursor;
-                                                    XmlNode node4 = this.document.CreateNode(XmlNodeType.Element, "CrossSect", "");
-                                                    node5 = this.document.CreateNode(XmlNodeType.Element, "CrossSectSurf", "");
-                                                    node4.AppendChild(node5);
+                                                    XmlNode crossSect = this.document.CreateNode(XmlNodeType.Element, "CrossSect", "");
+                                                    crossSectSurf = this.document.CreateNode(XmlNodeType.Element, "CrossSectSurf", "");
+                                                    crossSect.AppendChild(crossSectSurf);
                                                     attribute = this.document.CreateAttribute("name");
                                                     attribute.Value = table.Rows[j]["CrossSectSurf"].ToString();
-                                                    node5.Attributes.Append(attribute);
-                                                    node6 = this.document.CreateNode(XmlNodeType.Element, "PntList2D", "");
-                                                    node5.AppendChild(node6);
+                                                    crossSectSurf.Attributes.Append(attribute);
+                                                    pntList2D = this.document.CreateNode(XmlNodeType.Element, "PntList2D", "");
+                                                    crossSectSurf.AppendChild(pntList2D);
                                                     List<double> list = (List<double>)table.Rows[j]["PntList2D"];
-                                                    string text2 = "";
+                                                    string pntText = "";
                                                     for (int k = 0; k < list.Count; k++)
                                                     {
                                                         Application.DoEvents();
                                                         Cursor.Current = Cursors.WaitCursor;
                                                         if (k == (list.Count - 1))
                                                         {
-                                                            string str3 = text2;
-                                                            double num4 = list[k];
-                                                            text2 = str3 + num4.ToString();
+                                                            string prevText = pntText;
+                                                            double lastValue = list[k];
+                                                            pntText = prevText + lastValue.ToString();
                                                         }
                                                         else
                                                         {
-                                                            string str4 = text2;
-                                                            double num5 = list[k];
-                                                            text2 = str4 + num5.ToString() + " ";
+                                                            string oldText = pntText;
+                                                            double pntValue = list[k];
+                                                            pntText = oldText + pntValue.ToString() + " ";
                                                         }
                                                     }
-                                                    node6.InnerText = text2;
+                                                    pntList2D.InnerText = pntText;
                                                     attribute = this.document.CreateAttribute("sta");
                                                     attribute.Value = table.Rows[j]["station"].ToString();
-                                                    node4.Attributes.Append(attribute);
-                                                    newChild.AppendChild(node4);
+                                                    crossSect.Attributes.Append(attribute);
+                                                    crossSects.AppendChild(crossSect);
                                                 }
                                                 if (table.Rows.Count > 0)
                                                 {
-                                                    node3.AppendChild(newChild);
+                                                    alignment.AppendChild(crossSects);
                                                 }
                                                 break;
                                             }
@@ -1512,110 +1512,110 @@ namespace PelsaTia
                             XmlNodeList list = node.ChildNodes;
                             for (int i = 0; i < list.Count; i++)
                             {
-                                XmlNode node2 = list.Item(i);
-                                if (node2.Name.Equals("Alignment"))
+                                XmlNode alignment = list.Item(i);
+                                if (alignment.Name.Equals("Alignment"))
                                 {
                                     Application.DoEvents();
                                     Cursor.Current = Cursors.WaitCursor;
-                                    string str = node2.Attributes["name"].Value.ToString();
-                                    string str2 = "";
-                                    str2 = set.DataSetName;
+                                    string aligName = alignment.Attributes["name"].Value.ToString();
+                                    string setName = "";
+                                    setName = set.DataSetName;
                                     int index = -1;
-                                    int num3 = 0;
-                                    while (num3 <= 9)
+                                    int digit = 0;
+                                    while (digit <= 9)
                                     {
-                                        if (str.EndsWith("_" + num3))
+                                        if (aligName.EndsWith("_" + digit))
                                         {
-                                            index = str.LastIndexOf("_" + num3);
+                                            index = aligName.LastIndexOf("_" + digit);
                                         }
                                         if (index != -1)
                                         {
                                             break;
                                         }
-                                        num3++;
+                                        digit++;
                                     }
-                                    string str3 = str;
+                                    string baseName = aligName;
                                     if (index > 0)
                                     {
-                                        str3 = str.Remove(index, str.Length - index);
+                                        baseName = aligName.Remove(index, aligName.Length - index);
                                     }
-                                    string str4 = "";
-                                    int num4 = str3.IndexOf("=");
-                                    if (num4 > 0)
+                                    string prefixName = "";
+                                    int eqPos = baseName.IndexOf("=");
+                                    if (eqPos > 0)
                                     {
-                                        str4 = str3.Remove(num4, str3.Length - num4);
+                                        prefixName = baseName.Remove(eqPos, baseName.Length - eqPos);
                                     }
                                     else
                                     {
-                                        str4 = str3;
+                                        prefixName = baseName;
                                     }
-                                    if ((str4.Equals(str2) && profiles.Contains(str3)) || str.Equals(str2))
+                                    if ((prefixName.Equals(setName) && profiles.Contains(baseName)) || aligName.Equals(setName))
                                     {
                                         XmlNode parentNode = this.document.CreateNode(XmlNodeType.Element, "Profile", "");
                                         XmlAttribute node5 = this.document.CreateAttribute("name");
-                                        node5.Value = str;
+                                        node5.Value = aligName;
                                         parentNode.Attributes.Append(node5);
-                                        node2.AppendChild(parentNode);
+                                        alignment.AppendChild(parentNode);
                                         foreach (DataTable table in set.Tables)
                                         {
                                             string innerText = "";
-                                            string text2 = table.TableName;
-                                            int num6 = text2.IndexOf('=');
-                                            text2 = text2.Substring(num6 + 1, text2.Length - num6 - 1);
-                                            if (str.Contains(text2) || Alrinor.expHexml.main_line.Contains(str))
+                                            string profName = table.TableName;
+                                            int eqIndex = profName.IndexOf('=');
+                                            profName = profName.Substring(eqIndex + 1, profName.Length - eqIndex - 1);
+                                            if (aligName.Contains(profName) || Alrinor.expHexml.main_line.Contains(aligName))
                                             {
-                                                XmlNode node7 = this.document.CreateNode(XmlNodeType.Element, "ProfAlign", "");
+                                                XmlNode profAlign = this.document.CreateNode(XmlNodeType.Element, "ProfAlign", "");
                                                 node5 = this.document.CreateAttribute("name");
-                                                node5.Value = text2;
-                                                node7.Attributes.Append(node5);
+                                                node5.Value = profName;
+                                                profAlign.Attributes.Append(node5);
                                                 if (table.Rows.Count > 0)
                                                 {
                                                     innerText = table.Rows[0]["Type"].ToString();
                                                 }
-                                                if ((Alrinor.expHexml.main_line.Contains(str) && innerText.Equals("Profile")) || str.Contains(text2))
+                                                if ((Alrinor.expHexml.main_line.Contains(aligName) && innerText.Equals("Profile")) || aligName.Contains(profName))
                                                 {
                                                     foreach (DataRow row in table.Rows)
                                                     {
                                                         Application.DoEvents();
                                                         Cursor.Current = Cursors.WaitCursor;
-                                                        XmlNode node8 = this.document.CreateNode(XmlNodeType.Element, "PVI", "");
-                                                        XmlNode node9 = this.document.CreateNode(XmlNodeType.Element, "ParaCurve", "");
-                                                        XmlNode node10 = this.document.CreateNode(XmlNodeType.Element, "CircCurve", "");
+                                                        XmlNode pvi = this.document.CreateNode(XmlNodeType.Element, "PVI", "");
+                                                        XmlNode paraCurve = this.document.CreateNode(XmlNodeType.Element, "ParaCurve", "");
+                                                        XmlNode circCurve = this.document.CreateNode(XmlNodeType.Element, "CircCurve", "");
                                                         if (row["Typ"].Equals("Line"))
                                                         {
-                                                            string str5 = string.Format("{0} {1}", row["station"], row["height"]).Replace(",", ".");
-                                                            node8.InnerText = str5;
-                                                            node7.AppendChild(node8);
+                                                            string pviText = string.Format("{0} {1}", row["station"], row["height"]).Replace(",", ".");
+                                                            pvi.InnerText = pviText;
+                                                            profAlign.AppendChild(pvi);
                                                         }
                                                         else if (row["Typ"].Equals("Parabolic") || row["Typ"].Equals("AsymParabolic"))
                                                         {
                                                             node5 = this.document.CreateAttribute("length");
                                                             node5.Value = row["length"].ToString().Replace(",", ".");
-                                                            node9.Attributes.Append(node5);
+                                                            paraCurve.Attributes.Append(node5);
                                                             node5 = this.document.CreateAttribute("desc");
                                                             node5.Value = "";
-                                                            node9.Attributes.Append(node5);
-                                                            string str6 = string.Format("{0} {1}", row["station"], row["height"]).Replace(",", ".");
-                                                            node9.InnerText = str6;
-                                                            node7.AppendChild(node9);
+                                                            paraCurve.Attributes.Append(node5);
+                                                            string paraText = string.Format("{0} {1}", row["station"], row["height"]).Replace(",", ".");
+                                                            paraCurve.InnerText = paraText;
+                                                            profAlign.AppendChild(paraCurve);
                                                         }
                                                         else if (row["Typ"].Equals("Arc"))
                                                         {
                                                             node5 = this.document.CreateAttribute("length");
                                                             node5.Value = row["length"].ToString().Replace(",", ".");
-                                                            node10.Attributes.Append(node5);
+                                                            circCurve.Attributes.Append(node5);
                                                             node5 = this.document.CreateAttribute("radius");
                                                             node5.Value = row["radius"].ToString().Replace(",", ".");
-                                                            node10.Attributes.Append(node5);
-                                                            string str7 = string.Format("{0} {1}", row["station"], row["height"]).Replace(",", ".");
-                                                            node10.InnerText = str7;
-                                                            node7.AppendChild(node10);
+                                                            circCurve.Attributes.Append(node5);
+                                                            string circText = string.Format("{0} {1}", row["station"], row["height"]).Replace(",", ".");
+                                                            circCurve.InnerText = circText;
+                                                            profAlign.AppendChild(circCurve);
                                                         }
                                                     }
-                                                    parentNode.AppendChild(node7);
+                                                    parentNode.AppendChild(profAlign);
                                                 }
                                             }
-                                            if (Alrinor.expHexml.main_line.Contains(str) && innerText.Equals("Profile"))
+                                            if (Alrinor.expHexml.main_line.Contains(aligName) && innerText.Equals("Profile"))
                                             {
                                                 break;
                                             }
@@ -1652,10 +1652,10 @@ namespace PelsaTia
                                 Cursor.Current = Cursors.WaitCursor;
                                 if (!set.DataSetName.Equals(table.TableName))
                                 {
-                                    XmlNode node3 = this.document.CreateNode(XmlNodeType.Element, "Alignment", "");
+                                    XmlNode alignmentNode = this.document.CreateNode(XmlNodeType.Element, "Alignment", "");
                                     XmlAttribute attribute = this.document.CreateAttribute("name");
                                     attribute.Value = table.TableName;
-                                    node3.Attributes.Append(attribute);
+                                    alignmentNode.Attributes.Append(attribute);
                                     if (table.Rows.Count != 0)
                                     {
                                         Dictionary<double, double> dictionary = (Dictionary<double, double>)table.Rows[0]["Profile"];
@@ -1672,161 +1672,161 @@ namespace PelsaTia
                                             {
                                                 MessageBox.Show(exception.StackTrace + "\n" + exception.Message + "\n" + enumerator.Current.ToString());
                                             }
-                                            node3.Attributes.Append(attribute);
+                                            alignmentNode.Attributes.Append(attribute);
                                             attribute = this.document.CreateAttribute("length");
                                             attribute.Value = table.Rows[0]["length"].ToString();
                                             if (Convert.ToDouble(attribute.Value) > 0.0)
                                             {
-                                                node3.Attributes.Append(attribute);
-                                                XmlNode node5 = this.document.CreateNode(XmlNodeType.Element, "CoordGeom", "");
-                                                Dictionary<double, bool> dictionary2 = (Dictionary<double, bool>)table.Rows[0]["IsBreak"];
+                                                alignmentNode.Attributes.Append(attribute);
+                                                XmlNode coordGeomNode = this.document.CreateNode(XmlNodeType.Element, "CoordGeom", "");
+                                                Dictionary<double, bool> isBreak = (Dictionary<double, bool>)table.Rows[0]["IsBreak"];
                                                 XmlNode newChild = this.document.CreateNode(XmlNodeType.Element, "Line", "");
                                                 attribute = this.document.CreateAttribute("staStart");
-                                                Dictionary<double, double[]> dictionary3 = (Dictionary<double, double[]>)table.Rows[0]["List2D"];
-                                                IEnumerator enumerator2 = ((IEnumerator)dictionary3.Keys.GetEnumerator());
-                                                enumerator2.Reset();
-                                                enumerator2.MoveNext();
+                                                Dictionary<double, double[]> coords2D = (Dictionary<double, double[]>)table.Rows[0]["List2D"];
+                                                IEnumerator coordStations = ((IEnumerator)coords2D.Keys.GetEnumerator());
+                                                coordStations.Reset();
+                                                coordStations.MoveNext();
                                                 attribute.Value = enumerator.Current.ToString();
                                                 newChild.Attributes.Append(attribute);
-                                                XmlNode node7 = this.document.CreateNode(XmlNodeType.Element, "Start", "");
+                                                XmlNode startElem = this.document.CreateNode(XmlNodeType.Element, "Start", "");
                                                 double result = Convert.ToDouble(attribute.Value);
-                                                double[] numArray = new double[2];
-                                                bool flag = false;
-                                                XmlNode node8;
-                                                XmlAttribute attribute2;
+                                                double[] coord = new double[2];
+                                                bool startIsBreak = false;
+                                                XmlNode profileNode;
+                                                XmlAttribute profNameAttr;
                                                 try
                                                 {
-                                                    dictionary2.TryGetValue(result, out flag);
+                                                    isBreak.TryGetValue(result, out startIsBreak);
                                                 }
-                                                catch (Exception exception2)
+                                                catch (Exception breakEx)
                                                 {
-                                                    MessageBox.Show("Isbreak.TryGetValue(" + exception2.StackTrace + "\n" + exception2.Message);
+                                                    MessageBox.Show("Isbreak.TryGetValue(" + breakEx.StackTrace + "\n" + breakEx.Message);
                                                 }
-                                                if (!flag)
+                                                if (!startIsBreak)
                                                 {
-                                                    dictionary3.TryGetValue(result, out numArray);
-                                                    node7.InnerText = string.Format("{0} {1}", numArray[0], numArray[1]).Replace(",", ".");
-                                                    newChild.AppendChild(node7);
-                                                    enumerator2.MoveNext();
-                                                    result = Convert.ToDouble(enumerator2.Current);
-                                                    dictionary3.TryGetValue(result, out numArray);
-                                                    XmlNode node9 = this.document.CreateNode(XmlNodeType.Element, "End", "");
-                                                    node9.InnerText = string.Format("{0} {1}", numArray[0], numArray[1]).Replace(",", ".");
-                                                    newChild.AppendChild(node9);
-                                                    node5.AppendChild(newChild);
+                                                    coords2D.TryGetValue(result, out coord);
+                                                    startElem.InnerText = string.Format("{0} {1}", coord[0], coord[1]).Replace(",", ".");
+                                                    newChild.AppendChild(startElem);
+                                                    coordStations.MoveNext();
+                                                    result = Convert.ToDouble(coordStations.Current);
+                                                    coords2D.TryGetValue(result, out coord);
+                                                    XmlNode firstEndElem = this.document.CreateNode(XmlNodeType.Element, "End", "");
+                                                    firstEndElem.InnerText = string.Format("{0} {1}", coord[0], coord[1]).Replace(",", ".");
+                                                    newChild.AppendChild(firstEndElem);
+                                                    coordGeomNode.AppendChild(newChild);
                                                 }
                                                 try
                                                 {
                                                     while (enumerator.MoveNext())
                                                     {
-                                                        double num5;
+                                                        double lineSta;
                                                         try
                                                         {
                                                             newChild = this.document.CreateNode(XmlNodeType.Element, "Line", "");
                                                         }
-                                                        catch (Exception exception3)
+                                                        catch (Exception lineEx)
                                                         {
-                                                            MessageBox.Show("lineNode" + exception3.StackTrace + "\n" + exception3.Message + "\n");
+                                                            MessageBox.Show("lineNode" + lineEx.StackTrace + "\n" + lineEx.Message + "\n");
                                                         }
                                                         try
                                                         {
                                                             attribute = this.document.CreateAttribute("staStart");
                                                         }
-                                                        catch (Exception exception4)
+                                                        catch (Exception attrEx)
                                                         {
-                                                            MessageBox.Show("attName" + exception4.StackTrace + "\n" + exception4.Message + "\n");
+                                                            MessageBox.Show("attName" + attrEx.StackTrace + "\n" + attrEx.Message + "\n");
                                                         }
                                                         try
                                                         {
                                                             attribute.Value = enumerator.Current.ToString();
                                                         }
-                                                        catch (Exception exception5)
+                                                        catch (Exception staValueEx)
                                                         {
-                                                            MessageBox.Show(exception5.StackTrace + "\n" + exception5.Message + "\n" + enumerator.Current.ToString());
+                                                            MessageBox.Show(staValueEx.StackTrace + "\n" + staValueEx.Message + "\n" + enumerator.Current.ToString());
                                                         }
                                                         try
                                                         {
                                                             newChild.Attributes.Append(attribute);
                                                         }
-                                                        catch (Exception exception6)
+                                                        catch (Exception attrAppendEx)
                                                         {
-                                                            MessageBox.Show("lineNode.Attr" + exception6.StackTrace + "\n" + exception6.Message + "\n");
+                                                            MessageBox.Show("lineNode.Attr" + attrAppendEx.StackTrace + "\n" + attrAppendEx.Message + "\n");
                                                         }
                                                         try
                                                         {
-                                                            node7 = this.document.CreateNode(XmlNodeType.Element, "Start", "");
+                                                            startElem = this.document.CreateNode(XmlNodeType.Element, "Start", "");
                                                         }
-                                                        catch (Exception exception7)
+                                                        catch (Exception startEx)
                                                         {
-                                                            MessageBox.Show("startNode = document.Creat" + exception7.StackTrace + "\n" + exception7.Message + "\n");
+                                                            MessageBox.Show("startNode = document.Creat" + startEx.StackTrace + "\n" + startEx.Message + "\n");
                                                         }
-                                                        num5 = Convert.ToDouble(attribute.Value);
-                                                        bool flag3 = false;
+                                                        lineSta = Convert.ToDouble(attribute.Value);
+                                                        bool staIsBreak = false;
                                                         try
                                                         {
-                                                            dictionary2.TryGetValue(num5, out flag3);
+                                                            isBreak.TryGetValue(lineSta, out staIsBreak);
                                                         }
-                                                        catch (Exception exception8)
+                                                        catch (Exception lineBreakEx)
                                                         {
-                                                            MessageBox.Show("Isbreak.TryGetValue(" + exception8.StackTrace + "\n" + exception8.Message);
+                                                            MessageBox.Show("Isbreak.TryGetValue(" + lineBreakEx.StackTrace + "\n" + lineBreakEx.Message);
                                                         }
-                                                        if (!flag3)
+                                                        if (!staIsBreak)
                                                         {
-                                                            double[] numArray2 = new double[2];
-                                                            bool flag4;
+                                                            double[] startCoord = new double[2];
+                                                            bool hasNext;
                                                             try
                                                             {
-                                                                num5 = Math.Round(num5, 8);
-                                                                dictionary3.TryGetValue(num5, out numArray2);
+                                                                lineSta = Math.Round(lineSta, 8);
+                                                                coords2D.TryGetValue(lineSta, out startCoord);
                                                             }
-                                                            catch (Exception exception9)
+                                                            catch (Exception coordEx)
                                                             {
-                                                                MessageBox.Show("list2D.TryGetValue" + exception9.StackTrace + "\n" + exception9.Message);
-                                                            }
-                                                            try
-                                                            {
-                                                                node7.InnerText = string.Format("{0} {1}", numArray2[0], numArray2[1]).Replace(",", ".");
-                                                            }
-                                                            catch (Exception exception10)
-                                                            {
-                                                                MessageBox.Show("Inner text" + exception10.StackTrace + "\n" + exception10.Message + "\n");
+                                                                MessageBox.Show("list2D.TryGetValue" + coordEx.StackTrace + "\n" + coordEx.Message);
                                                             }
                                                             try
                                                             {
-                                                                newChild.AppendChild(node7);
+                                                                startElem.InnerText = string.Format("{0} {1}", startCoord[0], startCoord[1]).Replace(",", ".");
                                                             }
-                                                            catch (Exception exception11)
+                                                            catch (Exception startTextEx)
                                                             {
-                                                                MessageBox.Show("lineNode.AppendChi" + exception11.StackTrace + "\n" + exception11.Message + "\n");
+                                                                MessageBox.Show("Inner text" + startTextEx.StackTrace + "\n" + startTextEx.Message + "\n");
                                                             }
-                                                            flag4 = false;
                                                             try
                                                             {
-                                                                flag4 = enumerator2.MoveNext();
+                                                                newChild.AppendChild(startElem);
                                                             }
-                                                            catch (Exception exception12)
+                                                            catch (Exception startAppendEx)
                                                             {
-                                                                MessageBox.Show("bNex stationList2d.MoveNext" + exception12.StackTrace + "\n" + exception12.Message + "\n");
+                                                                MessageBox.Show("lineNode.AppendChi" + startAppendEx.StackTrace + "\n" + startAppendEx.Message + "\n");
                                                             }
-                                                            if (flag4)
+                                                            hasNext = false;
+                                                            try
+                                                            {
+                                                                hasNext = coordStations.MoveNext();
+                                                            }
+                                                            catch (Exception moveNextEx)
+                                                            {
+                                                                MessageBox.Show("bNex stationList2d.MoveNext" + moveNextEx.StackTrace + "\n" + moveNextEx.Message + "\n");
+                                                            }
+                                                            if (hasNext)
                                                             {
                                                                 try
                                                                 {
-                                                                    result = Convert.ToDouble(enumerator2.Current);
-                                                                    bool flag5 = false;
-                                                                    dictionary2.TryGetValue(result, out flag5);
-                                                                    if (flag5 || !flag5)
+                                                                    result = Convert.ToDouble(coordStations.Current);
+                                                                    bool endIsBreak = false;
+                                                                    isBreak.TryGetValue(result, out endIsBreak);
+                                                                    if (endIsBreak || !endIsBreak)
                                                                     {
-                                                                        dictionary3.TryGetValue(result, out numArray);
-                                                                        XmlNode node10 = this.document.CreateNode(XmlNodeType.Element, "End", "");
-                                                                        node10.InnerText = string.Format("{0} {1}", numArray[0], numArray[1]).Replace(",", ".");
-                                                                        newChild.AppendChild(node10);
-                                                                        node5.AppendChild(newChild);
+                                                                        coords2D.TryGetValue(result, out coord);
+                                                                        XmlNode endElem = this.document.CreateNode(XmlNodeType.Element, "End", "");
+                                                                        endElem.InnerText = string.Format("{0} {1}", coord[0], coord[1]).Replace(",", ".");
+                                                                        newChild.AppendChild(endElem);
+                                                                        coordGeomNode.AppendChild(newChild);
                                                                     }
                                                                 }
-                                                                catch (Exception exception13)
+                                                                catch (Exception endEx)
                                                                 {
-                                                                    MessageBox.Show("bnext" + exception13.StackTrace + "\n" + exception13.Message + "\n");
+                                                                    MessageBox.Show("bnext" + endEx.StackTrace + "\n" + endEx.Message + "\n");
                                                                 }
                                                             }
                                                         }
@@ -1834,45 +1834,45 @@ namespace PelsaTia
                                                         {
                                                             try
                                                             {
-                                                                enumerator2.MoveNext();
+                                                                coordStations.MoveNext();
                                                             }
-                                                            catch (Exception exception14)
+                                                            catch (Exception skipEx)
                                                             {
-                                                                MessageBox.Show("stationList2D.MoveNext()" + exception14.StackTrace + "\n" + exception14.Message + "\n");
+                                                                MessageBox.Show("stationList2D.MoveNext()" + skipEx.StackTrace + "\n" + skipEx.Message + "\n");
                                                             }
                                                         }
                                                     }
                                                 }
-                                                catch (Exception exception15)
+                                                catch (Exception linesEx)
                                                 {
-                                                    MessageBox.Show(exception15.StackTrace + "\n" + exception15.Message);
+                                                    MessageBox.Show(linesEx.StackTrace + "\n" + linesEx.Message);
                                                 }
-                                                node3.AppendChild(node5);
-                                                parentNode.AppendChild(node3);
-                                                node8 = this.document.CreateNode(XmlNodeType.Element, "Profile", "");
-                                                XmlNode node11 = this.document.CreateNode(XmlNodeType.Element, "ProfAlign", "");
-                                                attribute2 = this.document.CreateAttribute("name");
-                                                attribute2.Value = "";
-                                                node11.Attributes.Append(attribute2);
+                                                alignmentNode.AppendChild(coordGeomNode);
+                                                parentNode.AppendChild(alignmentNode);
+                                                profileNode = this.document.CreateNode(XmlNodeType.Element, "Profile", "");
+                                                XmlNode profAlignNode = this.document.CreateNode(XmlNodeType.Element, "ProfAlign", "");
+                                                profNameAttr = this.document.CreateAttribute("name");
+                                                profNameAttr.Value = "";
+                                                profAlignNode.Attributes.Append(profNameAttr);
                                                 enumerator.Reset();
                                                 enumerator.MoveNext();
                                                 for (int j = 0; j < dictionary.Count; j++)
                                                 {
-                                                    XmlNode node12 = this.document.CreateNode(XmlNodeType.Element, "PVI", "");
+                                                    XmlNode pviNode = this.document.CreateNode(XmlNodeType.Element, "PVI", "");
                                                     double key = (double)enumerator.Current;
-                                                    double num8;
-                                                    dictionary.TryGetValue(key, out num8);
-                                                    node12.InnerText = string.Format("{0} {1}", key.ToString(), num8.ToString()).Replace(",", ".");
-                                                    bool flag6 = false;
-                                                    dictionary2.TryGetValue(key, out flag6);
-                                                    if (!flag6 || (j == (dictionary.Count - 1)))
+                                                    double pviElev;
+                                                    dictionary.TryGetValue(key, out pviElev);
+                                                    pviNode.InnerText = string.Format("{0} {1}", key.ToString(), pviElev.ToString()).Replace(",", ".");
+                                                    bool pviIsBreak = false;
+                                                    isBreak.TryGetValue(key, out pviIsBreak);
+                                                    if (!pviIsBreak || (j == (dictionary.Count - 1)))
                                                     {
-                                                        node11.AppendChild(node12);
+                                                        profAlignNode.AppendChild(pviNode);
                                                     }
                                                     enumerator.MoveNext();
                                                 }
-                                                node8.AppendChild(node11);
-                                                node3.AppendChild(node8);
+                                                profileNode.AppendChild(profAlignNode);
+                                                alignmentNode.AppendChild(profileNode);
                                             }
                                         }
                                     }
@@ -1886,8 +1886,8 @@ namespace PelsaTia
 
         public void addAlignmentsLandXML(List<DataSet> dataSetAlig, List<string> aligNames, bool corridor, bool alig, List<string> profiles, List<string> corridorsAlig)
         {
-            bool flag = false;
-            bool flag2 = false;
+            bool hasElements = false;
+            bool aligAdded = false;
             XmlNode parentNode = null;
             for (int i = 0; i < dataSetAlig.Count; i++)
             {
@@ -1902,32 +1902,32 @@ namespace PelsaTia
                     node.Value = "";
                     parentNode.Attributes.Append(node);
                 }
-                for (int num2 = 0; num2 < profiles.Count; num2++)
+                for (int profIndex = 0; profIndex < profiles.Count; profIndex++)
                 {
-                    string str = profiles[num2];
+                    string profileName = profiles[profIndex];
                     int index = -1;
-                    int num4 = 0;
-                    while (num4 <= 9)
+                    int profDigit = 0;
+                    while (profDigit <= 9)
                     {
-                        if (str.EndsWith("_" + num4))
+                        if (profileName.EndsWith("_" + profDigit))
                         {
-                            index = str.LastIndexOf("_" + num4);
+                            index = profileName.LastIndexOf("_" + profDigit);
                         }
                         if (index != -1)
                         {
                             break;
                         }
-                        num4++;
+                        profDigit++;
                     }
                     if (index > 0)
                     {
-                        str = str.Remove(index, str.Length - index);
+                        profileName = profileName.Remove(index, profileName.Length - index);
                     }
-                    profiles[num2] = str;
+                    profiles[profIndex] = profileName;
                 }
-                double num5 = 0.0;
+                double aligLength = 0.0;
                 bool flag3 = true;
-                int num6 = 0;
+                int prefixMatches = 0;
                 foreach (DataTable table in set.Tables)
                 {
                     flag3 = true;
@@ -1936,24 +1936,24 @@ namespace PelsaTia
                     XmlNode newChild = this.document.CreateNode(XmlNodeType.Element, "Alignment", "");
                     XmlAttribute node2 = this.document.CreateAttribute("name");
                     node2.Value = table.TableName;
-                    int num7 = -1;
-                    int num8 = 0;
-                    while (num8 <= 9)
+                    int suffixPos = -1;
+                    int aligDigit = 0;
+                    while (aligDigit <= 9)
                     {
-                        if (node2.Value.EndsWith("_" + num8))
+                        if (node2.Value.EndsWith("_" + aligDigit))
                         {
-                            num7 = node2.Value.LastIndexOf("_" + num8);
+                            suffixPos = node2.Value.LastIndexOf("_" + aligDigit);
                         }
-                        if (num7 != -1)
+                        if (suffixPos != -1)
                         {
                             break;
                         }
-                        num8++;
+                        aligDigit++;
                     }
-                    string str2 = node2.Value;
-                    if (num7 > 0)
+                    string baseName = node2.Value;
+                    if (suffixPos > 0)
                     {
-                        str2 = node2.Value.Remove(num7, node2.Value.Length - num7);
+                        baseName = node2.Value.Remove(suffixPos, node2.Value.Length - suffixPos);
                     }
                     bool flag4 = false;
                     if (aligNames != null)
@@ -1962,16 +1962,16 @@ namespace PelsaTia
                         {
                             for (int index = 0; index < aligNames.Count; index++)
                             {
-                                string text2 = aligNames[index];
-                                if ((node2.Value.StartsWith(text2) && profiles.Contains(str2)) || node2.Value.Equals(text2))
+                                string aligName = aligNames[index];
+                                if ((node2.Value.StartsWith(aligName) && profiles.Contains(baseName)) || node2.Value.Equals(aligName))
                                 {
                                     bool flag5 = false;
-                                    for (int num9 = 0; num9 < Alrinor.expHexml.main_line.Count; num9++)
+                                    for (int mainIdx = 0; mainIdx < Alrinor.expHexml.main_line.Count; mainIdx++)
                                     {
-                                        string text3 = Alrinor.expHexml.main_line[num9];
-                                        if (text3.Equals(text2) && (corridorsAlig.Contains(text3) && node2.Value.Equals(text2)))
+                                        string mainAlig = Alrinor.expHexml.main_line[mainIdx];
+                                        if (mainAlig.Equals(aligName) && (corridorsAlig.Contains(mainAlig) && node2.Value.Equals(aligName)))
                                         {
-                                            num6 = 0;
+                                            prefixMatches = 0;
                                             if (corridor)
                                             {
                                                 flag5 = false;
@@ -1982,9 +1982,9 @@ namespace PelsaTia
                                             flag3 = false;
                                             break;
                                         }
-                                        if (text3.Equals(text2) && (corridorsAlig.Contains(text3) && node2.Value.StartsWith(text2)))
+                                        if (mainAlig.Equals(aligName) && (corridorsAlig.Contains(mainAlig) && node2.Value.StartsWith(aligName)))
                                         {
-                                            num6++;
+                                            prefixMatches++;
                                             if (alig)
                                             {
                                                 flag5 = false;
@@ -1994,12 +1994,12 @@ namespace PelsaTia
                                             flag3 = false;
                                             break;
                                         }
-                                        if ((!corridor && profiles.Contains(str2)) || (alig && profiles.Contains(str2)))
+                                        if ((!corridor && profiles.Contains(baseName)) || (alig && profiles.Contains(baseName)))
                                         {
                                             flag5 = false;
                                             flag3 = false;
                                         }
-                                        else if ((alig && node2.Value.Equals(text2)) && !Alrinor.expHexml.main_line.Contains(text2))
+                                        else if ((alig && node2.Value.Equals(aligName)) && !Alrinor.expHexml.main_line.Contains(aligName))
                                         {
                                             flag5 = false;
                                             flag3 = false;
@@ -2020,10 +2020,10 @@ namespace PelsaTia
                                 }
                                 if (corridor)
                                 {
-                                    for (int num10 = 0; num10 < Alrinor.expHexml.main_line.Count; num10++)
+                                    for (int corIdx = 0; corIdx < Alrinor.expHexml.main_line.Count; corIdx++)
                                     {
-                                        string str4 = Alrinor.expHexml.main_line[num10];
-                                        if (str4.Equals(str2) && corridorsAlig.Contains(str4))
+                                        string corLine = Alrinor.expHexml.main_line[corIdx];
+                                        if (corLine.Equals(baseName) && corridorsAlig.Contains(corLine))
                                         {
                                             flag3 = false;
                                             flag4 = true;
@@ -2040,12 +2040,12 @@ namespace PelsaTia
                         }
                         else
                         {
-                            for (int num11 = 0; num11 < Alrinor.expHexml.main_line.Count; num11++)
+                            for (int lineIdx = 0; lineIdx < Alrinor.expHexml.main_line.Count; lineIdx++)
                             {
-                                string str5 = Alrinor.expHexml.main_line[num11];
-                                if (str5.Equals(node2.Value) && corridorsAlig.Contains(str5))
+                                string mainName = Alrinor.expHexml.main_line[lineIdx];
+                                if (mainName.Equals(node2.Value) && corridorsAlig.Contains(mainName))
                                 {
-                                    num6 = 0;
+                                    prefixMatches = 0;
                                     if (corridor)
                                     {
                                         flag3 = false;
@@ -2056,12 +2056,12 @@ namespace PelsaTia
                                     flag4 = false;
                                     break;
                                 }
-                                if (node2.Value.StartsWith(str5) && corridorsAlig.Contains(str5))
+                                if (node2.Value.StartsWith(mainName) && corridorsAlig.Contains(mainName))
                                 {
-                                    num6++;
+                                    prefixMatches++;
                                     if (corridor)
                                     {
-                                        if (num6 >= 2)
+                                        if (prefixMatches >= 2)
                                         {
                                             flag3 = false;
                                             flag4 = true;
@@ -2084,19 +2084,19 @@ namespace PelsaTia
                     newChild.Attributes.Append(node2);
                     node2 = this.document.CreateAttribute("length");
                     node2.Value = table.Rows[0]["LengthAlig"].ToString();
-                    num5 = Convert.ToDouble(table.Rows[0]["LengthAlig"].ToString());
+                    aligLength = Convert.ToDouble(table.Rows[0]["LengthAlig"].ToString());
                     newChild.Attributes.Append(node2);
-                    XmlNode node3 = this.document.CreateNode(XmlNodeType.Element, "CoordGeom", "");
+                    XmlNode coordGeomNode = this.document.CreateNode(XmlNodeType.Element, "CoordGeom", "");
                     foreach (DataRow current in table.Rows)
                     {
                         XmlNode node4;
                         Application.DoEvents();
                         Cursor.Current = Cursors.WaitCursor;
-                        string text4 = null;
-                        text4 = current["Type"].ToString();
-                        if (text4.Equals("Line"))
+                        string elemType = null;
+                        elemType = current["Type"].ToString();
+                        if (elemType.Equals("Line"))
                         {
-                            flag = true;
+                            hasElements = true;
                             node4 = this.document.CreateNode(XmlNodeType.Element, "Line", "");
                             node2 = this.document.CreateAttribute("staStart");
                             node2.Value = current["elmStaStart"].ToString().Replace(",", ".");
@@ -2107,17 +2107,17 @@ namespace PelsaTia
                             node2 = this.document.CreateAttribute("dir");
                             node2.Value = current["Direction"].ToString().Replace(",", ".");
                             node4.Attributes.Append(node2);
-                            XmlNode node5 = this.document.CreateNode(XmlNodeType.Element, "Start", "");
-                            node5.InnerText = string.Format("{0} {1}", current["Start y"], current["Start x"]).Replace(",", ".");
-                            node4.AppendChild(node5);
-                            XmlNode node6 = this.document.CreateNode(XmlNodeType.Element, "End", "");
-                            node6.InnerText = string.Format("{0} {1}", current["End y"], current["End x"]).Replace(",", ".");
-                            node4.AppendChild(node6);
-                            node3.AppendChild(node4);
+                            XmlNode lineStartNode = this.document.CreateNode(XmlNodeType.Element, "Start", "");
+                            lineStartNode.InnerText = string.Format("{0} {1}", current["Start y"], current["Start x"]).Replace(",", ".");
+                            node4.AppendChild(lineStartNode);
+                            XmlNode lineEndNode = this.document.CreateNode(XmlNodeType.Element, "End", "");
+                            lineEndNode.InnerText = string.Format("{0} {1}", current["End y"], current["End x"]).Replace(",", ".");
+                            node4.AppendChild(lineEndNode);
+                            coordGeomNode.AppendChild(node4);
                         }
-                        else if (text4.Equals("Arc"))
+                        else if (elemType.Equals("Arc"))
                         {
-                            flag = true;
+                            hasElements = true;
                             node4 = this.document.CreateNode(XmlNodeType.Element, "Curve", "");
                             node2 = this.document.CreateAttribute("staStart");
                             node2.Value = current["elmStaStart"].ToString().Replace(",", ".");
@@ -2126,12 +2126,12 @@ namespace PelsaTia
                             node2.Value = current["Length"].ToString().Replace(",", ".");
                             node4.Attributes.Append(node2);
                             node2 = this.document.CreateAttribute("rot");
-                            double num12 = double.Parse(current["Radius"].ToString());
-                            if (num12 > 0.0)
+                            double arcRadius = double.Parse(current["Radius"].ToString());
+                            if (arcRadius > 0.0)
                             {
                                 node2.Value = "cw";
                             }
-                            else if (num12 < 0.0)
+                            else if (arcRadius < 0.0)
                             {
                                 node2.Value = "ccw";
                             }
@@ -2140,28 +2140,28 @@ namespace PelsaTia
                             node2.Value = "arc";
                             node4.Attributes.Append(node2);
                             node2 = this.document.CreateAttribute("radius");
-                            node2.Value = Convert.ToString(Math.Abs(num12)).Replace(",", ".");
+                            node2.Value = Convert.ToString(Math.Abs(arcRadius)).Replace(",", ".");
                             node4.Attributes.Append(node2);
-                            XmlNode node7 = this.document.CreateNode(XmlNodeType.Element, "Start", "");
-                            node7.InnerText = string.Format("{0} {1}", current["Start y"], current["Start x"]).Replace(",", ".");
-                            node4.AppendChild(node7);
-                            XmlNode node8 = this.document.CreateNode(XmlNodeType.Element, "Center", "");
+                            XmlNode arcStartNode = this.document.CreateNode(XmlNodeType.Element, "Start", "");
+                            arcStartNode.InnerText = string.Format("{0} {1}", current["Start y"], current["Start x"]).Replace(",", ".");
+                            node4.AppendChild(arcStartNode);
+                            XmlNode arcCenterNode = this.document.CreateNode(XmlNodeType.Element, "Center", "");
                             if (!current["Mid y"].ToString().Equals("0") || !current["Mid x"].ToString().Equals("0"))
                             {
-                                node8.InnerText = string.Format("{0} {1}", current["Mid y"], current["Mid x"]).Replace(",", ".");
-                                node4.AppendChild(node8);
+                                arcCenterNode.InnerText = string.Format("{0} {1}", current["Mid y"], current["Mid x"]).Replace(",", ".");
+                                node4.AppendChild(arcCenterNode);
                             }
-                            XmlNode node9 = this.document.CreateNode(XmlNodeType.Element, "End", "");
-                            node9.InnerText = string.Format("{0} {1}", current["End y"], current["End x"]).Replace(",", ".");
-                            node4.AppendChild(node9);
-                            XmlNode node10 = this.document.CreateNode(XmlNodeType.Element, "PI", "");
-                            node10.InnerText = string.Format("{0} {1}", current["Pi y"], current["Pi x"]).Replace(",", ".");
-                            node4.AppendChild(node10);
-                            node3.AppendChild(node4);
+                            XmlNode arcEndNode = this.document.CreateNode(XmlNodeType.Element, "End", "");
+                            arcEndNode.InnerText = string.Format("{0} {1}", current["End y"], current["End x"]).Replace(",", ".");
+                            node4.AppendChild(arcEndNode);
+                            XmlNode arcPiNode = this.document.CreateNode(XmlNodeType.Element, "PI", "");
+                            arcPiNode.InnerText = string.Format("{0} {1}", current["Pi y"], current["Pi x"]).Replace(",", ".");
+                            node4.AppendChild(arcPiNode);
+                            coordGeomNode.AppendChild(node4);
                         }
-                        else if (text4.Equals("Spiral"))
+                        else if (elemType.Equals("Spiral"))
                         {
-                            flag = true;
+                            hasElements = true;
                             node4 = this.document.CreateNode(XmlNodeType.Element, "Spiral", "");
                             node2 = this.document.CreateAttribute("staStart");
                             node2.Value = current["elmStaStart"].ToString().Replace(",", ".");
@@ -2179,12 +2179,12 @@ namespace PelsaTia
                             node2.Value = current["radiusEnd"].ToString().Replace(",", ".");
                             node4.Attributes.Append(node2);
                             node2 = this.document.CreateAttribute("rot");
-                            double num13 = double.Parse(current["Ubergang"].ToString());
-                            if (num13 > 0.0)
+                            double transition = double.Parse(current["Ubergang"].ToString());
+                            if (transition > 0.0)
                             {
                                 node2.Value = "cw";
                             }
-                            else if (num13 < 0.0)
+                            else if (transition < 0.0)
                             {
                                 node2.Value = "ccw";
                             }
@@ -2196,34 +2196,34 @@ namespace PelsaTia
                             node2 = this.document.CreateAttribute("spiType");
                             node2.Value = current["SpiType"].ToString();
                             node4.Attributes.Append(node2);
-                            XmlNode node11 = this.document.CreateNode(XmlNodeType.Element, "Start", "");
-                            node11.InnerText = string.Format("{0} {1}", current["Start y"], current["Start x"]).Replace(",", ".");
-                            node4.AppendChild(node11);
-                            XmlNode node12 = this.document.CreateNode(XmlNodeType.Element, "PI", "");
-                            node12.InnerText = string.Format("{0} {1}", current["PI y"], current["PI x"]).Replace(",", ".");
-                            node4.AppendChild(node12);
-                            XmlNode node13 = this.document.CreateNode(XmlNodeType.Element, "End", "");
-                            node13.InnerText = string.Format("{0} {1}", current["End y"], current["End x"]).Replace(",", ".");
-                            node4.AppendChild(node13);
-                            node3.AppendChild(node4);
+                            XmlNode spiStartNode = this.document.CreateNode(XmlNodeType.Element, "Start", "");
+                            spiStartNode.InnerText = string.Format("{0} {1}", current["Start y"], current["Start x"]).Replace(",", ".");
+                            node4.AppendChild(spiStartNode);
+                            XmlNode spiPiNode = this.document.CreateNode(XmlNodeType.Element, "PI", "");
+                            spiPiNode.InnerText = string.Format("{0} {1}", current["PI y"], current["PI x"]).Replace(",", ".");
+                            node4.AppendChild(spiPiNode);
+                            XmlNode spiEndNode = this.document.CreateNode(XmlNodeType.Element, "End", "");
+                            spiEndNode.InnerText = string.Format("{0} {1}", current["End y"], current["End x"]).Replace(",", ".");
+                            node4.AppendChild(spiEndNode);
+                            coordGeomNode.AppendChild(node4);
                         }
                     }
-                    if (num5 > 0.0)
+                    if (aligLength > 0.0)
                     {
                         if (flag4 && !flag3)
                         {
-                            newChild.AppendChild(node3);
+                            newChild.AppendChild(coordGeomNode);
                             parentNode.AppendChild(newChild);
-                            flag2 = true;
+                            aligAdded = true;
                         }
                         else if (flag3)
                         {
-                            newChild.AppendChild(node3);
+                            newChild.AppendChild(coordGeomNode);
                             parentNode.AppendChild(newChild);
-                            flag2 = true;
+                            aligAdded = true;
                         }
                     }
-                    if (flag2 && (Alrinor.expHexml != null))
+                    if (aligAdded && (Alrinor.expHexml != null))
                     {
                         if (Alrinor.expHexml.toolStripProgressBar1 != null)
                         {
@@ -2236,9 +2236,9 @@ namespace PelsaTia
                         }
                     }
                 }
-                if ((set.Tables.Count > 0) && flag)
+                if ((set.Tables.Count > 0) && hasElements)
                 {
-                    if (flag2)
+                    if (aligAdded)
                     {
                         this.document["LandXML"].AppendChild(parentNode);
                     }
@@ -2250,29 +2250,29 @@ namespace PelsaTia
         {
             List<string> list = new List<string>();
             string item = "";
-            string str2 = "";
-            XmlNodeList list2 = this.document.SelectNodes("/LandXML/Alignments");
-            for (int i = 0; i < list2.Count; i++)
+            string replacementName = "";
+            XmlNodeList alignmentsList = this.document.SelectNodes("/LandXML/Alignments");
+            for (int i = 0; i < alignmentsList.Count; i++)
             {
                 Application.DoEvents();
                 Cursor.Current = Cursors.WaitCursor;
-                XmlNode node = list2.Item(i);
-                if (node.Name.Equals("Alignments"))
+                XmlNode alignmentsNode = alignmentsList.Item(i);
+                if (alignmentsNode.Name.Equals("Alignments"))
                 {
-                    XmlNodeList list3 = node.ChildNodes;
-                    for (int j = 0; j < list3.Count; j++)
+                    XmlNodeList alignmentsChildren = alignmentsNode.ChildNodes;
+                    for (int j = 0; j < alignmentsChildren.Count; j++)
                     {
                         if ((j % 2) == 0)
                         {
                             Application.DoEvents();
                         }
                         Cursor.Current = Cursors.WaitCursor;
-                        XmlNode node2 = list3.Item(j);
-                        if (node2.Name.Equals("Alignment"))
+                        XmlNode alignmentNode = alignmentsChildren.Item(j);
+                        if (alignmentNode.Name.Equals("Alignment"))
                         {
                             Application.DoEvents();
                             Cursor.Current = Cursors.WaitCursor;
-                            string str3 = node2.Attributes["name"].Value.ToString();
+                            string str3 = alignmentNode.Attributes["name"].Value.ToString();
                             int index = str3.IndexOf('=');
                             if (index > 0)
                             {
@@ -2290,21 +2290,21 @@ namespace PelsaTia
                                 {
                                     str3 = str3.Remove(str3.Length - 2, 2);
                                     str3 = str3 + "_2";
-                                    str2 = str3;
+                                    replacementName = str3;
                                 }
                             }
                             list.Add(str3);
-                            node2.Attributes["name"].Value = str3;
-                            XmlNodeList list4 = node2.ChildNodes;
-                            for (int k = 0; k < list4.Count; k++)
+                            alignmentNode.Attributes["name"].Value = str3;
+                            XmlNodeList alignChildren = alignmentNode.ChildNodes;
+                            for (int k = 0; k < alignChildren.Count; k++)
                             {
-                                XmlNode node3 = list4.Item(k);
-                                if (node3.Name.Equals("Profile"))
+                                XmlNode alignChild = alignChildren.Item(k);
+                                if (alignChild.Name.Equals("Profile"))
                                 {
                                     string innerText = null;
                                     try
                                     {
-                                        innerText = node3.Attributes["name"].Value.ToString();
+                                        innerText = alignChild.Attributes["name"].Value.ToString();
                                     }
                                     catch (Exception)
                                     {
@@ -2321,29 +2321,29 @@ namespace PelsaTia
                                             innerText = innerText.Remove(0, innerText.Length - 0x10);
                                         }
                                         innerText = innerText.Replace(" ", "_");
-                                        node3.Attributes["name"].Value = innerText;
+                                        alignChild.Attributes["name"].Value = innerText;
                                     }
                                 }
-                                XmlNode node4 = node3.ChildNodes.Item(0);
-                                if ((node4 != null) && node4.Name.Equals("ProfAlign"))
+                                XmlNode profAlignNode = alignChild.ChildNodes.Item(0);
+                                if ((profAlignNode != null) && profAlignNode.Name.Equals("ProfAlign"))
                                 {
-                                    string str4 = null;
+                                    string profAlignName = null;
                                     try
                                     {
-                                        str4 = node4.Attributes["name"].Value.ToString();
+                                        profAlignName = profAlignNode.Attributes["name"].Value.ToString();
                                     }
                                     catch (Exception)
                                     {
-                                        str4 = null;
+                                        profAlignName = null;
                                     }
-                                    if (str4 != null)
+                                    if (profAlignName != null)
                                     {
-                                        if (str4.Length > 0x10)
+                                        if (profAlignName.Length > 0x10)
                                         {
-                                            str4 = str4.Remove(0, str4.Length - 0x10);
+                                            profAlignName = profAlignName.Remove(0, profAlignName.Length - 0x10);
                                         }
-                                        str4 = str4.Replace(" ", "_");
-                                        node4.Attributes["name"].Value = str4;
+                                        profAlignName = profAlignName.Replace(" ", "_");
+                                        profAlignNode.Attributes["name"].Value = profAlignName;
                                     }
                                 }
                             }
@@ -2352,28 +2352,28 @@ namespace PelsaTia
                 }
             }
             list.Clear();
-            List<string> list5 = new List<string>();
-            XmlNodeList list6 = this.document.SelectNodes("/LandXML/HexagonLandXML/Alignments");
-            for (int m = 0; m < list6.Count; m++)
+            List<string> usedLineNames = new List<string>();
+            XmlNodeList hexAlignmentsList = this.document.SelectNodes("/LandXML/HexagonLandXML/Alignments");
+            for (int m = 0; m < hexAlignmentsList.Count; m++)
             {
-                XmlNode node5 = list6.Item(m);
-                if (node5.Name.Equals("Alignments"))
+                XmlNode hexAlignmentsNode = hexAlignmentsList.Item(m);
+                if (hexAlignmentsNode.Name.Equals("Alignments"))
                 {
-                    XmlNodeList list7 = node5.ChildNodes;
-                    for (int n = 0; n < list7.Count; n++)
+                    XmlNodeList hexAlignmentsChildren = hexAlignmentsNode.ChildNodes;
+                    for (int n = 0; n < hexAlignmentsChildren.Count; n++)
                     {
                         if ((n % 2) == 0)
                         {
                             Application.DoEvents();
                         }
-                        XmlNode node6 = list7.Item(n);
-                        if (node6.Name.Equals("Alignment"))
+                        XmlNode hexChild = hexAlignmentsChildren.Item(n);
+                        if (hexChild.Name.Equals("Alignment"))
                         {
-                            string str5 = node6.Attributes["name"].Value.ToString();
-                            int num6 = str5.IndexOf('=');
-                            if (num6 > 0)
+                            string str5 = hexChild.Attributes["name"].Value.ToString();
+                            int eqIndex = str5.IndexOf('=');
+                            if (eqIndex > 0)
                             {
-                                str5 = str5.Substring(num6 + 1, (str5.Length - num6) - 1);
+                                str5 = str5.Substring(eqIndex + 1, (str5.Length - eqIndex) - 1);
                             }
                             if (str5.Length > 0x10)
                             {
@@ -2387,145 +2387,145 @@ namespace PelsaTia
                                 {
                                     str5 = str5.Remove(str5.Length - 2, 2);
                                     str5 = str5 + "_2";
-                                    str2 = str5;
+                                    replacementName = str5;
                                 }
                             }
                             list.Add(str5);
-                            node6.Attributes["name"].Value = str5;
-                            XmlNodeList list8 = node6.ChildNodes;
-                            for (int num7 = 0; num7 < list8.Count; num7++)
+                            hexChild.Attributes["name"].Value = str5;
+                            XmlNodeList hexAlignChildren = hexChild.ChildNodes;
+                            for (int childIndex = 0; childIndex < hexAlignChildren.Count; childIndex++)
                             {
-                                XmlNode node7 = list8.Item(num7);
-                                if (node7.Name.Equals("DisplayAttributes"))
+                                XmlNode displayNode = hexAlignChildren.Item(childIndex);
+                                if (displayNode.Name.Equals("DisplayAttributes"))
                                 {
-                                    string name = node7.Attributes["lineName"].Value.ToString();
-                                    int num8 = name.IndexOf('=');
-                                    if (num8 > 0)
+                                    string name = displayNode.Attributes["lineName"].Value.ToString();
+                                    int lineEqIndex = name.IndexOf('=');
+                                    if (lineEqIndex > 0)
                                     {
-                                        name = name.Substring(num8 + 1, (name.Length - num8) - 1);
+                                        name = name.Substring(lineEqIndex + 1, (name.Length - lineEqIndex) - 1);
                                     }
                                     if (name.Length > 0x10)
                                     {
                                         name = name.Remove(0, name.Length - 0x10);
                                     }
                                     name = name.Replace(" ", "_");
-                                    if (list5.Contains(name))
+                                    if (usedLineNames.Contains(name))
                                     {
                                         item = name;
                                         if (name.EndsWith("_1"))
                                         {
                                             name = name.Remove(name.Length - 2, 2);
                                             name = name + "_2";
-                                            str2 = name;
+                                            replacementName = name;
                                         }
                                     }
-                                    list5.Add(str5);
-                                    node7.Attributes["lineName"].Value = name;
+                                    usedLineNames.Add(str5);
+                                    displayNode.Attributes["lineName"].Value = name;
                                 }
                             }
                         }
-                        else if (node6.Name.Equals("RRStringLineLayers"))
+                        else if (hexChild.Name.Equals("RRStringLineLayers"))
                         {
-                            XmlNodeList list9 = node6.ChildNodes;
-                            for (int num9 = 0; num9 < list9.Count; num9++)
+                            XmlNodeList layerNodes = hexChild.ChildNodes;
+                            for (int layerIndex = 0; layerIndex < layerNodes.Count; layerIndex++)
                             {
-                                XmlNode node8 = list9.Item(num9);
-                                if (node8.Name.Equals("RRStringLineLayer"))
+                                XmlNode layerNode = layerNodes.Item(layerIndex);
+                                if (layerNode.Name.Equals("RRStringLineLayer"))
                                 {
-                                    string str7 = node8.Attributes["name"].Value.ToString();
-                                    string str8 = "";
-                                    int num10 = str7.IndexOf(' ');
-                                    if (num10 > 0)
+                                    string layerName = layerNode.Attributes["name"].Value.ToString();
+                                    string layerPrefix = "";
+                                    int spaceIndex = layerName.IndexOf(' ');
+                                    if (spaceIndex > 0)
                                     {
-                                        str8 = str7.Substring(0, num10);
+                                        layerPrefix = layerName.Substring(0, spaceIndex);
                                     }
-                                    int num11 = str7.IndexOf('=');
-                                    if (num11 > 0)
+                                    int layerEqIndex = layerName.IndexOf('=');
+                                    if (layerEqIndex > 0)
                                     {
-                                        str7 = str7.Substring(num11 + 1, (str7.Length - num11) - 1);
+                                        layerName = layerName.Substring(layerEqIndex + 1, (layerName.Length - layerEqIndex) - 1);
                                     }
-                                    if (str7.Length > 0x10)
+                                    if (layerName.Length > 0x10)
                                     {
-                                        str7 = str7.Substring(0, 0x10);
+                                        layerName = layerName.Substring(0, 0x10);
                                     }
-                                    if (num11 > 0)
+                                    if (layerEqIndex > 0)
                                     {
-                                        str7 = str8 + " " + str7;
+                                        layerName = layerPrefix + " " + layerName;
                                     }
-                                    node8.Attributes["name"].Value = str7;
-                                    if (str8.StartsWith("AL"))
+                                    layerNode.Attributes["name"].Value = layerName;
+                                    if (layerPrefix.StartsWith("AL"))
                                     {
-                                        string str9 = node8.Attributes["inclStringlines"].Value.ToString();
-                                        num11 = str9.IndexOf('=');
-                                        if (num11 > 0)
+                                        string inclLine = layerNode.Attributes["inclStringlines"].Value.ToString();
+                                        layerEqIndex = inclLine.IndexOf('=');
+                                        if (layerEqIndex > 0)
                                         {
-                                            str9 = str9.Substring(num11 + 1, (str9.Length - num11) - 1);
+                                            inclLine = inclLine.Substring(layerEqIndex + 1, (inclLine.Length - layerEqIndex) - 1);
                                         }
-                                        if (str9.Length > 0x10)
+                                        if (inclLine.Length > 0x10)
                                         {
-                                            str9 = str9.Remove(0, str9.Length - 0x10);
+                                            inclLine = inclLine.Remove(0, inclLine.Length - 0x10);
                                         }
-                                        str9 = str9.Replace(" ", "_");
-                                        if (str9.Equals(item))
+                                        inclLine = inclLine.Replace(" ", "_");
+                                        if (inclLine.Equals(item))
                                         {
-                                            str9 = str2;
+                                            inclLine = replacementName;
                                         }
-                                        node8.Attributes["inclStringlines"].Value = str9;
-                                        string str10 = node8.Attributes["centreLine"].Value.ToString();
-                                        num11 = str10.IndexOf('=');
-                                        if (num11 > 0)
+                                        layerNode.Attributes["inclStringlines"].Value = inclLine;
+                                        string centreName = layerNode.Attributes["centreLine"].Value.ToString();
+                                        layerEqIndex = centreName.IndexOf('=');
+                                        if (layerEqIndex > 0)
                                         {
-                                            str10 = str10.Substring(num11 + 1, (str10.Length - num11) - 1);
+                                            centreName = centreName.Substring(layerEqIndex + 1, (centreName.Length - layerEqIndex) - 1);
                                         }
-                                        if (str10.Length > 0x10)
+                                        if (centreName.Length > 0x10)
                                         {
-                                            str10 = str10.Remove(0, str10.Length - 0x10);
+                                            centreName = centreName.Remove(0, centreName.Length - 0x10);
                                         }
-                                        str10 = str10.Replace(" ", "_");
-                                        node8.Attributes["centreLine"].Value = str10;
+                                        centreName = centreName.Replace(" ", "_");
+                                        layerNode.Attributes["centreLine"].Value = centreName;
                                     }
-                                    else if (str8.StartsWith("BL"))
+                                    else if (layerPrefix.StartsWith("BL"))
                                     {
-                                        string str11 = node8.Attributes["inclStringlines"].Value.ToString();
-                                        string[] strArray = str11.Split(new char[] { ',' });
-                                        str11 = "";
-                                        List<string> list10 = new List<string>();
-                                        for (int num12 = 0; num12 < strArray.Length; num12++)
+                                        string inclLines = layerNode.Attributes["inclStringlines"].Value.ToString();
+                                        string[] inclParts = inclLines.Split(new char[] { ',' });
+                                        inclLines = "";
+                                        List<string> usedInclNames = new List<string>();
+                                        for (int lineIndex = 0; lineIndex < inclParts.Length; lineIndex++)
                                         {
-                                            string str12 = strArray[num12];
-                                            if (str12.Length > 0x10)
+                                            string inclPart = inclParts[lineIndex];
+                                            if (inclPart.Length > 0x10)
                                             {
-                                                str12 = str12.Remove(0, str12.Length - 0x10);
+                                                inclPart = inclPart.Remove(0, inclPart.Length - 0x10);
                                             }
-                                            str12 = str12.Replace(" ", "_");
-                                            if (list10.Contains(str12))
+                                            inclPart = inclPart.Replace(" ", "_");
+                                            if (usedInclNames.Contains(inclPart))
                                             {
-                                                item = str12;
-                                                if (str12.EndsWith("_1"))
+                                                item = inclPart;
+                                                if (inclPart.EndsWith("_1"))
                                                 {
-                                                    str12 = str12.Remove(str12.Length - 2, 2);
-                                                    str12 = str12 + "_2";
-                                                    str2 = str12;
+                                                    inclPart = inclPart.Remove(inclPart.Length - 2, 2);
+                                                    inclPart = inclPart + "_2";
+                                                    replacementName = inclPart;
                                                 }
                                             }
-                                            list10.Add(str12);
-                                            if (num12 == (strArray.Length - 1))
+                                            usedInclNames.Add(inclPart);
+                                            if (lineIndex == (inclParts.Length - 1))
                                             {
-                                                str11 = str11 + str12;
+                                                inclLines = inclLines + inclPart;
                                             }
                                             else
                                             {
-                                                str11 = str11 + str12 + ",";
+                                                inclLines = inclLines + inclPart + ",";
                                             }
                                         }
-                                        node8.Attributes["inclStringlines"].Value = str11;
-                                        string innerText = node8.Attributes["centreLine"].Value.ToString();
+                                        layerNode.Attributes["inclStringlines"].Value = inclLines;
+                                        string innerText = layerNode.Attributes["centreLine"].Value.ToString();
                                         if (innerText.Length > 0x10)
                                         {
                                             innerText = innerText.Remove(0, innerText.Length - 0x10);
                                         }
                                         innerText = innerText.Replace(" ", "_");
-                                        node8.Attributes["centreLine"].Value = innerText;
+                                        layerNode.Attributes["centreLine"].Value = innerText;
                                     }
                                 }
                             }
@@ -2539,8 +2539,8 @@ namespace PelsaTia
         {
             XmlNode documentElement = this.document.DocumentElement;
             XmlNode parentNode = null;
-            bool flag2 = false;
-            bool flag3 = false;
+            bool anyAppended = false;
+            bool hasAlignment = false;
             for (int i = 0; i < dataSet.Count; i++)
             {
                 Alrinor.expHexml.Refresh();
@@ -2557,7 +2557,7 @@ namespace PelsaTia
                     this.m_Alignments = parentNode;
                 }
                 XmlNode newChild = null;
-                int num2 = 0;
+                int prefixMatches = 0;
                 foreach (DataTable table in set.Tables)
                 {
                     bool flag5 = true;
@@ -2567,16 +2567,16 @@ namespace PelsaTia
                     if (table.Rows.Count > 0)
                     {
                         string s = "";
-                        bool flag7 = true;
+                        bool hasLength = true;
                         try
                         {
                             s = table.Rows[0]["Length"].ToString();
                         }
                         catch (Exception)
                         {
-                            flag7 = false;
+                            hasLength = false;
                         }
-                        if (flag7 && s != "")
+                        if (hasLength && s != "")
                         {
                             Convert.ToDouble(s);
                         }
@@ -2585,7 +2585,7 @@ namespace PelsaTia
                     {
                         if (corridor && table.TableName.Contains("StringLine"))
                         {
-                            flag3 = true;
+                            hasAlignment = true;
                             newChild = this.document.CreateNode(XmlNodeType.Element, "Alignment", "");
                             XmlAttribute attribute = this.document.CreateAttribute("name");
                             attribute.Value = table.Rows[0]["name"].ToString();
@@ -2597,17 +2597,17 @@ namespace PelsaTia
                         }
                         else if (!table.TableName.Contains("StringLine"))
                         {
-                            flag3 = true;
+                            hasAlignment = true;
                             newChild = this.document.CreateNode(XmlNodeType.Element, "Alignment", "");
                             XmlAttribute node3 = this.document.CreateAttribute("name");
                             node3.Value = table.Rows[0]["name"].ToString();
-                            string str = node3.Value;
+                            string baseName = node3.Value;
                             int index = -1;
-                            for (int num3 = 0; num3 <= 9; num3++)
+                            for (int digit = 0; digit <= 9; digit++)
                             {
-                                if (str.EndsWith("_" + num3))
+                                if (baseName.EndsWith("_" + digit))
                                 {
-                                    index = str.LastIndexOf("_" + num3);
+                                    index = baseName.LastIndexOf("_" + digit);
                                 }
                                 if (index != -1)
                                 {
@@ -2616,7 +2616,7 @@ namespace PelsaTia
                             }
                             if (index > 0)
                             {
-                                str = str.Remove(index, str.Length - index);
+                                baseName = baseName.Remove(index, baseName.Length - index);
                             }
                             if (aligs != null)
                             {
@@ -2625,15 +2625,15 @@ namespace PelsaTia
                                     for (int j = 0; j < aligs.Count; j++)
                                     {
                                         string a = aligs[j];
-                                        if ((node3.Value.StartsWith(a) && profiles.Contains(str)) || node3.Value.Equals(a))
+                                        if ((node3.Value.StartsWith(a) && profiles.Contains(baseName)) || node3.Value.Equals(a))
                                         {
                                             bool flag8 = false;
                                             for (int k = 0; k < Alrinor.expHexml.main_line.Count; k++)
                                             {
-                                                string str3 = Alrinor.expHexml.main_line[k];
-                                                if (str3.Equals(a) && (corridorsAlig.Contains(str3) && node3.Value.Equals(a)))
+                                                string mainLineName = Alrinor.expHexml.main_line[k];
+                                                if (mainLineName.Equals(a) && (corridorsAlig.Contains(mainLineName) && node3.Value.Equals(a)))
                                                 {
-                                                    num2 = 0;
+                                                    prefixMatches = 0;
                                                     if (corridor)
                                                     {
                                                         flag8 = false;
@@ -2644,9 +2644,9 @@ namespace PelsaTia
                                                     flag5 = false;
                                                     break;
                                                 }
-                                                if (str3.Equals(a) && (corridorsAlig.Contains(str3) && node3.Value.StartsWith(a)))
+                                                if (mainLineName.Equals(a) && (corridorsAlig.Contains(mainLineName) && node3.Value.StartsWith(a)))
                                                 {
-                                                    num2++;
+                                                    prefixMatches++;
                                                     if (alig)
                                                     {
                                                         flag8 = false;
@@ -2658,7 +2658,7 @@ namespace PelsaTia
                                                     }
                                                     break;
                                                 }
-                                                if ((!corridor && profiles.Contains(str)) || (alig && profiles.Contains(str)))
+                                                if ((!corridor && profiles.Contains(baseName)) || (alig && profiles.Contains(baseName)))
                                                 {
                                                     flag8 = false;
                                                     flag5 = false;
@@ -2685,8 +2685,8 @@ namespace PelsaTia
                                         {
                                             for (int m = 0; m < Alrinor.expHexml.main_line.Count; m++)
                                             {
-                                                string str4 = Alrinor.expHexml.main_line[m];
-                                                if (str4.Equals(str) && corridorsAlig.Contains(str4))
+                                                string mainAlig = Alrinor.expHexml.main_line[m];
+                                                if (mainAlig.Equals(baseName) && corridorsAlig.Contains(mainAlig))
                                                 {
                                                     flag5 = false;
                                                     flag6 = true;
@@ -2705,10 +2705,10 @@ namespace PelsaTia
                                 {
                                     for (int n = 0; n < Alrinor.expHexml.main_line.Count; n++)
                                     {
-                                        string str5 = Alrinor.expHexml.main_line[n];
-                                        if (str5.Equals(node3.Value) && corridorsAlig.Contains(str5))
+                                        string mainName = Alrinor.expHexml.main_line[n];
+                                        if (mainName.Equals(node3.Value) && corridorsAlig.Contains(mainName))
                                         {
-                                            num2 = 0;
+                                            prefixMatches = 0;
                                             if (corridor)
                                             {
                                                 flag5 = false;
@@ -2719,12 +2719,12 @@ namespace PelsaTia
                                             flag6 = false;
                                             break;
                                         }
-                                        if (node3.Value.StartsWith(str5) && corridorsAlig.Contains(str5))
+                                        if (node3.Value.StartsWith(mainName) && corridorsAlig.Contains(mainName))
                                         {
-                                            num2++;
+                                            prefixMatches++;
                                             if (corridor)
                                             {
-                                                if (num2 >= 2)
+                                                if (prefixMatches >= 2)
                                                 {
                                                     flag5 = false;
                                                     flag6 = true;
@@ -2745,12 +2745,12 @@ namespace PelsaTia
                             if (!flag5 && flag6)
                             {
                                 parentNode.AppendChild(newChild);
-                                flag2 = true;
+                                anyAppended = true;
                             }
                             else if (flag5)
                             {
                                 parentNode.AppendChild(newChild);
-                                flag2 = true;
+                                anyAppended = true;
                             }
                         }
                     }
@@ -2758,43 +2758,43 @@ namespace PelsaTia
                     {
                         if (corridor && table.TableName.Contains("StringLine"))
                         {
-                            XmlNode node4 = this.document.CreateNode(XmlNodeType.Element, "DisplayAttributes", "");
+                            XmlNode lineDisplay = this.document.CreateNode(XmlNodeType.Element, "DisplayAttributes", "");
                             XmlAttribute attribute2 = this.document.CreateAttribute("lineStyle");
                             attribute2.Value = table.Rows[0]["LineSty"].ToString();
-                            node4.Attributes.Append(attribute2);
+                            lineDisplay.Attributes.Append(attribute2);
                             attribute2 = this.document.CreateAttribute("lineWidth");
                             attribute2.Value = table.Rows[0]["LineW"].ToString();
-                            node4.Attributes.Append(attribute2);
+                            lineDisplay.Attributes.Append(attribute2);
                             attribute2 = this.document.CreateAttribute("lineColor");
                             attribute2.Value = table.Rows[0]["LineColor"].ToString();
-                            node4.Attributes.Append(attribute2);
+                            lineDisplay.Attributes.Append(attribute2);
                             attribute2 = this.document.CreateAttribute("lineName");
                             attribute2.Value = table.Rows[0]["LineName"].ToString();
-                            node4.Attributes.Append(attribute2);
-                            newChild.AppendChild(node4);
+                            lineDisplay.Attributes.Append(attribute2);
+                            newChild.AppendChild(lineDisplay);
                         }
                         else if (!table.TableName.Contains("StringLine"))
                         {
-                            XmlNode node6 = this.document.CreateNode(XmlNodeType.Element, "DisplayAttributes", "");
+                            XmlNode displayNode = this.document.CreateNode(XmlNodeType.Element, "DisplayAttributes", "");
                             XmlAttribute attribute3 = this.document.CreateAttribute("lineStyle");
                             attribute3.Value = table.Rows[0]["LineSty"].ToString();
-                            node6.Attributes.Append(attribute3);
+                            displayNode.Attributes.Append(attribute3);
                             attribute3 = this.document.CreateAttribute("lineWidth");
                             attribute3.Value = table.Rows[0]["LineW"].ToString();
-                            node6.Attributes.Append(attribute3);
+                            displayNode.Attributes.Append(attribute3);
                             attribute3 = this.document.CreateAttribute("lineColor");
                             attribute3.Value = table.Rows[0]["LineColor"].ToString();
-                            node6.Attributes.Append(attribute3);
+                            displayNode.Attributes.Append(attribute3);
                             attribute3 = this.document.CreateAttribute("lineName");
                             attribute3.Value = table.Rows[0]["LineName"].ToString();
-                            node6.Attributes.Append(attribute3);
-                            newChild.AppendChild(node6);
+                            displayNode.Attributes.Append(attribute3);
+                            newChild.AppendChild(displayNode);
                         }
                     }
                 }
-                if ((set.Tables.Count > 0) && flag3)
+                if ((set.Tables.Count > 0) && hasAlignment)
                 {
-                    if (flag2)
+                    if (anyAppended)
                     {
                         this.HexaNode.AppendChild(parentNode);
                     }
@@ -2808,11 +2808,11 @@ namespace PelsaTia
             {
                 if (node.Name.Equals("Alignments"))
                 {
-                    foreach (XmlNode node2 in node.ChildNodes)
+                    foreach (XmlNode alignmentNode in node.ChildNodes)
                     {
-                        if (node2.Name.Equals("Alignment") && node2.Attributes["name"].Value.ToString().Equals(achsname))
+                        if (alignmentNode.Name.Equals("Alignment") && alignmentNode.Attributes["name"].Value.ToString().Equals(achsname))
                         {
-                            node.RemoveChild(node2);
+                            node.RemoveChild(alignmentNode);
                             break;
                         }
                     }
@@ -2827,11 +2827,11 @@ namespace PelsaTia
             {
                 if (node.Name.Equals("Alignments"))
                 {
-                    foreach (XmlNode node2 in node.ChildNodes)
+                    foreach (XmlNode alignmentNode in node.ChildNodes)
                     {
-                        if (node2.Name.Equals("Alignment"))
+                        if (alignmentNode.Name.Equals("Alignment"))
                         {
-                            string strA = node2.Attributes["name"].Value.ToString();
+                            string strA = alignmentNode.Attributes["name"].Value.ToString();
                             if (strA.Equals(strB))
                             {
                                 if (dataSet.Tables.Count == 0)
@@ -2842,10 +2842,10 @@ namespace PelsaTia
                                 XmlAttribute newAttribute = this.document.CreateAttribute("name");
                                 newAttribute.Value = strA;
                                 parentNode.Attributes.Append(newAttribute);
-                                node2.AppendChild(parentNode);
+                                alignmentNode.AppendChild(parentNode);
                                 foreach (DataTable table in dataSet.Tables)
                                 {
-                                    XmlNode node4;
+                                    XmlNode paraCurveNode;
                                     string tableName = table.TableName;
                                     XmlNode newChild = this.document.CreateNode(XmlNodeType.Element, "ProfAlign", "");
                                     newAttribute = this.document.CreateAttribute("name");
@@ -2853,22 +2853,22 @@ namespace PelsaTia
                                     newChild.Attributes.Append(newAttribute);
                                     foreach (DataRow row in table.Rows)
                                     {
-                                        XmlNode node5 = this.document.CreateNode(XmlNodeType.Element, "PVI", "");
-                                        node4 = this.document.CreateNode(XmlNodeType.Element, "ParaCurve", "");
+                                        XmlNode pviNode = this.document.CreateNode(XmlNodeType.Element, "PVI", "");
+                                        paraCurveNode = this.document.CreateNode(XmlNodeType.Element, "ParaCurve", "");
                                         if (row["Typ"].Equals("Line"))
                                         {
                                             string innerText = string.Format("{0} {1}", row["station"], row["height"]).Replace(",", ".");
-                                            node5.InnerText = innerText;
-                                            newChild.AppendChild(node5);
+                                            pviNode.InnerText = innerText;
+                                            newChild.AppendChild(pviNode);
                                         }
                                         else if (row["Typ"].Equals("SymParabolic"))
                                         {
                                             newAttribute = this.document.CreateAttribute("length");
                                             newAttribute.Value = row["length"].ToString().Replace(",", ".");
-                                            node4.Attributes.Append(newAttribute);
-                                            string str4 = string.Format("{0} {1}", row["station"], row["height"]).Replace(",", ".");
-                                            node4.InnerText = str4;
-                                            newChild.AppendChild(node4);
+                                            paraCurveNode.Attributes.Append(newAttribute);
+                                            string curveText = string.Format("{0} {1}", row["station"], row["height"]).Replace(",", ".");
+                                            paraCurveNode.InnerText = curveText;
+                                            newChild.AppendChild(paraCurveNode);
                                         }
                                     }
                                     parentNode.AppendChild(newChild);
@@ -2888,11 +2888,11 @@ namespace PelsaTia
             {
                 if (node.Name.Equals("Alignments"))
                 {
-                    foreach (XmlNode node2 in node.ChildNodes)
+                    foreach (XmlNode alignmentNode in node.ChildNodes)
                     {
-                        if (node2.Name.Equals("Alignment"))
+                        if (alignmentNode.Name.Equals("Alignment"))
                         {
-                            string strA = node2.Attributes["name"].Value.ToString();
+                            string strA = alignmentNode.Attributes["name"].Value.ToString();
                             if (strA.Equals(strB))
                             {
                                 if (dataSet.Tables.Count == 0)
@@ -2905,8 +2905,8 @@ namespace PelsaTia
                                 parentNode.Attributes.Append(newAttribute);
                                 foreach (DataTable table in dataSet.Tables)
                                 {
-                                    XmlNode node4;
-                                    XmlNode node6;
+                                    XmlNode pointListNode;
+                                    XmlNode surfNode;
                                     string tableName = table.TableName;
                                     XmlNode newChild = this.document.CreateNode(XmlNodeType.Element, "CrossSect", "");
                                     newAttribute = this.document.CreateAttribute("sta");
@@ -2914,13 +2914,13 @@ namespace PelsaTia
                                     newChild.Attributes.Append(newAttribute);
                                     foreach (DataRow row in table.Rows)
                                     {
-                                        node6 = this.document.CreateNode(XmlNodeType.Element, "CrossSectSurf", "");
+                                        surfNode = this.document.CreateNode(XmlNodeType.Element, "CrossSectSurf", "");
                                         newAttribute = this.document.CreateAttribute("name");
                                         newAttribute.Value = row["name"].ToString();
-                                        node6.Attributes.Append(newAttribute);
-                                        node4 = this.document.CreateNode(XmlNodeType.Element, "PntList2D", "");
+                                        surfNode.Attributes.Append(newAttribute);
+                                        pointListNode = this.document.CreateNode(XmlNodeType.Element, "PntList2D", "");
                                         object[] itemArray = row.ItemArray;
-                                        string str4 = "";
+                                        string pointText = "";
                                         for (int i = 1; i < itemArray.Length; i++)
                                         {
                                             if ((i % 3) != 0)
@@ -2931,21 +2931,21 @@ namespace PelsaTia
                                                 }
                                                 if (i > 1)
                                                 {
-                                                    str4 = str4 + " ";
+                                                    pointText = pointText + " ";
                                                 }
-                                                str4 = str4 + itemArray[i].ToString().Replace(",", ".");
+                                                pointText = pointText + itemArray[i].ToString().Replace(",", ".");
                                             }
                                         }
-                                        node4.InnerText = str4;
-                                        node6.AppendChild(node4);
+                                        pointListNode.InnerText = pointText;
+                                        surfNode.AppendChild(pointListNode);
                                         if ((itemArray.Length > 3) && (itemArray[3].ToString() != ""))
                                         {
                                             List<string> list = new List<string>();
-                                            XmlNode node7 = this.document.CreateNode(XmlNodeType.Element, "Feature", "");
+                                            XmlNode featureNode = this.document.CreateNode(XmlNodeType.Element, "Feature", "");
                                             XmlAttribute attribute = this.document.CreateAttribute("code");
                                             attribute.Value = "RR Vertex Name";
-                                            node7.Attributes.Append(attribute);
-                                            string str5 = "";
+                                            featureNode.Attributes.Append(attribute);
+                                            string vertexText = "";
                                             for (int j = 3; j < itemArray.Length; j += 3)
                                             {
                                                 if (itemArray[j].ToString().Equals(""))
@@ -2954,22 +2954,22 @@ namespace PelsaTia
                                                 }
                                                 if (j == 3)
                                                 {
-                                                    str5 = itemArray[j].ToString();
+                                                    vertexText = itemArray[j].ToString();
                                                 }
                                                 else
                                                 {
-                                                    str5 = str5 + "," + itemArray[j].ToString();
+                                                    vertexText = vertexText + "," + itemArray[j].ToString();
                                                 }
                                                 list.Add(itemArray[j].ToString());
                                             }
-                                            node7.InnerText = str5;
-                                            node6.AppendChild(node7);
+                                            featureNode.InnerText = vertexText;
+                                            surfNode.AppendChild(featureNode);
                                         }
-                                        newChild.AppendChild(node6);
+                                        newChild.AppendChild(surfNode);
                                     }
                                     parentNode.AppendChild(newChild);
                                 }
-                                node2.AppendChild(parentNode);
+                                alignmentNode.AppendChild(parentNode);
                                 break;
                             }
                         }
