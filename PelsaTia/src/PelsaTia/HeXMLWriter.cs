@@ -1660,7 +1660,7 @@ namespace PelsaTia
                                     {
                                         Dictionary<double, double> dictionary = (Dictionary<double, double>)table.Rows[0]["Profile"];
                                         attribute = this.document.CreateAttribute("staStart");
-                                        IEnumerator enumerator = ((IEnumerator)dictionary.Keys.GetEnumerator());
+                                        IEnumerator enumerator = dictionary.Keys.GetEnumerator();
                                         enumerator.Reset();
                                         if (enumerator.MoveNext())
                                         {
@@ -1683,7 +1683,7 @@ namespace PelsaTia
                                                 XmlNode newChild = this.document.CreateNode(XmlNodeType.Element, "Line", "");
                                                 attribute = this.document.CreateAttribute("staStart");
                                                 Dictionary<double, double[]> coords2D = (Dictionary<double, double[]>)table.Rows[0]["List2D"];
-                                                IEnumerator coordStations = ((IEnumerator)coords2D.Keys.GetEnumerator());
+                                                IEnumerator coordStations = coords2D.Keys.GetEnumerator();
                                                 coordStations.Reset();
                                                 coordStations.MoveNext();
                                                 attribute.Value = enumerator.Current.ToString();

@@ -175,15 +175,15 @@ namespace PelsaTia
 
                                             Point3D acadVertexMain1 = new Point3D();
                                             acadVertexMain1.x = xPt1; acadVertexMain1.y = yPt1; acadVertexMain1.z = zPt1;
-                                            idPt1 = Search((List<string>)ptsIdL, acadVertexMain1);
+                                            idPt1 = Search(ptsIdL, acadVertexMain1);
 
                                             Point3D acadVertexMain2 = new Point3D();
                                             acadVertexMain2.x = xPt2; acadVertexMain2.y = yPt2; acadVertexMain2.z = zPt2;
-                                            idPt2 = Search((List<string>)ptsIdL, acadVertexMain2);
+                                            idPt2 = Search(ptsIdL, acadVertexMain2);
 
                                             Point3D acadVertexMain3 = new Point3D();
                                             acadVertexMain3.x = xPt3; acadVertexMain3.y = yPt3; acadVertexMain3.z = zPt3;
-                                            idPt3 = Search((List<string>)ptsIdL, acadVertexMain3);
+                                            idPt3 = Search(ptsIdL, acadVertexMain3);
                                             dtFacesTable.Rows.Add(new object[] { idPt1, idPt2, idPt3 });
 
                                             locOutCntMain = locOutCntMain + 9;
@@ -370,15 +370,15 @@ namespace PelsaTia
 
                                             Point3D acadVertex1 = new Point3D();
                                             acadVertex1.x = xPt1; acadVertex1.y = yPt1; acadVertex1.z = zPt1;
-                                            IdPt1 = Search((List<string>)ptsIdL, acadVertex1);
+                                            IdPt1 = Search(ptsIdL, acadVertex1);
 
                                             Point3D acadVertex2 = new Point3D();
                                             acadVertex2.x = xPt2; acadVertex2.y = yPt2; acadVertex2.z = zPt2;
-                                            IdPt2 = Search((List<string>)ptsIdL, acadVertex2);
+                                            IdPt2 = Search(ptsIdL, acadVertex2);
 
                                             Point3D acadVertex3 = new Point3D();
                                             acadVertex3.x = xPt3; acadVertex3.y = yPt3; acadVertex3.z = zPt3;
-                                            IdPt3 = Search((List<string>)ptsIdL, acadVertex3);
+                                            IdPt3 = Search(ptsIdL, acadVertex3);
 
                                             dtFacesTable.Rows.Add(new object[] { IdPt1, IdPt2, IdPt3 });
 

@@ -896,7 +896,7 @@ namespace PelsaTia
 								{
 									for (int m = 0; m < tempBrk.Count; m++)
 									{
-										Hashtable hash = tempBrk[m] as Hashtable;
+										Hashtable hash = tempBrk[m];
 										if (hash != null && hash.Count > 0)
 										{
 											string surfacesName = "";
@@ -1054,7 +1054,7 @@ namespace PelsaTia
 											{
 												Application.DoEvents();
 												Cursor.Current = Cursors.WaitCursor;
-												Hashtable hash = tempBrk[m] as Hashtable;
+												Hashtable hash = tempBrk[m];
 												if (hash != null)
 												{
 													string surfacesName = "";
@@ -1084,7 +1084,7 @@ namespace PelsaTia
 													if (transfArray.Count > 0)
 													{
 														tinSurface = m_oAeccDoc.Surfaces[surface.Name] as AeccLand.IAeccTinSurface;
-														object points3DObj = pts3DArray as object;
+														object points3DObj = pts3DArray;
 														AutoCAD.Interop.Common.IAcad3DPolyline pLine;
 														AutoCAD.Interop.IAcadDocument acadDoc = null;
 														try
@@ -1445,7 +1445,7 @@ namespace PelsaTia
 							if (!(photo.Equals("")))
 							{
 								AutoCAD.Interop.Common.AcadHyperlink link = (AutoCAD.Interop.Common.AcadHyperlink)m_oAeccPt2.Hyperlinks.Add("Alrinor", Type.Missing, Type.Missing);
-								string imagesPath = arr[9] + "\\" + arr[8] as string;
+								string imagesPath = arr[9] + "\\" + arr[8];
 								string path = openFileDialog1.FileName;
 								path = path.Replace(openFileDialog1.SafeFileName, "");
 								link.URL = path + imagesPath;
@@ -1468,7 +1468,7 @@ namespace PelsaTia
 						}
 						Application.DoEvents();
 						Cursor.Current = Cursors.WaitCursor;
-						List<string> l = groups[s] as List<string>;
+						List<string> l = groups[s];
 						if (l != null && l.Count > 0 && !(l[0].ToString().Equals("_All Points")))
 						{
 							if (pointGrpNames.Contains(l[0].ToString()))
