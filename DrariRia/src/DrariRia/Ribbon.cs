@@ -19,19 +19,19 @@ namespace DrariRia.Ribbon
 
             Autodesk.Windows.RibbonControl ribCon = Autodesk.AutoCAD.Ribbon.RibbonServices.RibbonPaletteSet.RibbonControl;
 
-            Autodesk.Windows.RibbonTab testTab = ribCon.FindTab("ID_PelsaTiaLink");
-            if (testTab == null)
+            Autodesk.Windows.RibbonTab tab = ribCon.FindTab("ID_PelsaTiaLink");
+            if (tab == null)
             {
                 string id = "ID_PelsaTiaLink";
 
-                testTab = new Autodesk.Windows.RibbonTab();
-                testTab.Id = id;
-                testTab.Name = id;
-                testTab.IsVisible = true;
-                testTab.IsAnonymous = true;
-                testTab.Description = "V_desc";
-                testTab.Title = "Alrinor";
-                ribCon.Tabs.Add(testTab);
+                tab = new Autodesk.Windows.RibbonTab();
+                tab.Id = id;
+                tab.Name = id;
+                tab.IsVisible = true;
+                tab.IsAnonymous = true;
+                tab.Description = "V_desc";
+                tab.Title = "Alrinor";
+                ribCon.Tabs.Add(tab);
             }
 
             Autodesk.Windows.RibbonPanel panel = new Autodesk.Windows.RibbonPanel();
@@ -102,7 +102,7 @@ namespace DrariRia.Ribbon
 
             panel.RibbonControl = ribCon;
 
-            testTab.Panels.Add(panel);
+            tab.Panels.Add(panel);
         }
 
         public static System.Windows.Media.Imaging.BitmapImage getBitmap(System.Drawing.Bitmap image)
