@@ -388,7 +388,7 @@ namespace PelsaTia
 				s = Px1;
 				v = Py3;
 				o = Px3;
-				bool xxx = (Math.Abs(a - v) < 1.0e-6) && (Math.Abs(s - o) < 1.0e-6);
+				bool startEqualsEnd = (Math.Abs(a - v) < 1.0e-6) && (Math.Abs(s - o) < 1.0e-6);
 				if (Pbogenart != 1)
 				{
 					y = a - r;
@@ -407,7 +407,7 @@ namespace PelsaTia
 				}
 				double PhiA, dummy, PhiB;
 
-				if (xxx)
+				if (startEqualsEnd)
 				{
 					c_richtg(r - a, x - s, out PhiB);
 					PhiB = PhiB * Math.PI / 200.0;
